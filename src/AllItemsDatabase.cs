@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AllItemsDatabase : MonoBehaviour
+{
+	public enum Weapon {Sword, Boomerang};
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DatabaseEnum : MonoBehaviour 
+{
+	public enum Character {TownGuard, Necromancer, Bandit};
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class NPC : MonoBehaviour {
+
+	/// <summary>
+	/// Base interaction hook; does nothing unless a subclass overrides it.
+	/// </summary>
+	public virtual void OnInteract(DumbWalkingCode thePlayer) {
+
+	}
+}
