@@ -1017,7 +1017,7 @@ public class Ally : Stats {
 		//======================
 		//0 = Get coins
 		//======================
-		case BattleEnum.AttackMiscVariable.GetCoins:
+		case BattleEnum.AttackMiscVariable.Coins:
 			coins += amount;
 			break;
 		}

@@ -81,9 +81,9 @@ public class AllyAttack : Attack
 		currentTargetStats = newStats;	
 		atkAnimation.Play(SO, SOsprite, ReturnTargetDodging(newStats), sweetSpotEnabled);
 				
-		// Only physical attacks add the caller's bonus damage; other attack types ignore it in
+		// Only damage attacks add the caller's bonus damage; other attack types ignore it in
 		// both normal and sweet-spot params.
-		if (hitParameters.attackType == BattleEnum.AttackType.Physical)
+		if (hitParameters.attackType == BattleEnum.AttackType.Damage)
 		{
 			currentHitParams = new BattleEnum.AttackParams(hitParameters.attackPower + bonusAttackDamage, newPercentMod, hitParameters.attackType, hitParameters.condition);
 			// Sweet-spot hit is 1.5x the base power plus bonus, floored: power 10 with bonus 3
@@ -112,7 +112,7 @@ public class AllyAttack : Attack
 		currentMultitargetStats = newStats;	
 		multiAtkAnimation.PlayMultitarget(SOsprites, ReturnMultiTargetDodging(newStats, newStats.Length), sweetSpotEnabled);
 		
-		if (hitParameters.attackType == BattleEnum.AttackType.Physical)
+		if (hitParameters.attackType == BattleEnum.AttackType.Damage)
 		{
 			currentHitParams = new BattleEnum.AttackParams(hitParameters.attackPower + bonusAttackDamage, newPercentMod, hitParameters.attackType, hitParameters.condition);
 			currentSweetSpotParams = new BattleEnum.AttackParams(Mathf.FloorToInt((hitParameters.attackPower + bonusAttackDamage) * 1.5f), newPercentMod, hitParameters.attackType, hitParameters.condition);

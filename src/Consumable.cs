@@ -65,7 +65,7 @@ public class Consumable : Items
     }
 
     /// <summary>
-    /// Single-target schemes (Ally, None, Self) wire the sprite into atkAnimation, and the two
+    /// Single-target schemes (Ally, Enemy, Self) wire the sprite into atkAnimation, and the two
     /// all-target schemes wire it into multiAtkAnimation. Any other scheme leaves both animations
     /// untouched, though the owners are still set.
     /// </summary>
@@ -77,7 +77,7 @@ public class Consumable : Items
                 actorOwner = newActor;
                 allyOwner = newAlly;
                 if (linkedAttack.GetTargetScheme() == BattleEnum.TargetScheme.Ally 
-                    || linkedAttack.GetTargetScheme() == BattleEnum.TargetScheme.None
+                    || linkedAttack.GetTargetScheme() == BattleEnum.TargetScheme.Enemy
                     || linkedAttack.GetTargetScheme() == BattleEnum.TargetScheme.Self)
                 {
                     linkedAttack.atkAnimation.SetActorSpriteObject(SO);

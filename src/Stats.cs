@@ -541,13 +541,13 @@ public class Stats : BattleEnum {
                             
                             // Each listener is checked once for each of the two conditions. A
                             // match makes the attacker the interrupt target only under the
-                            // Attacker scheme; otherwise the previous currentInterruptTarget is
+                            // Enemy scheme; otherwise the previous currentInterruptTarget is
                             // kept.
                             foreach( AllyInterruptListener a in interruptListeners ){
                                 if( attacker != null ){
                                     if( a.CheckForInterrupt(hp, attack, atkParams.condition) || 
                                         a.CheckForInterrupt(hp, attack, condition2) ){
-                                        if( a.ReturnTargetScheme() == AllyInterruptListener.TargetScheme.Attacker ){
+                                        if( a.ReturnTargetScheme() == AllyInterruptListener.TargetScheme.Enemy ){
                                             currentInterruptTarget = attacker;
                                         }
                                         ManageNewInterrupt(a.ReturnAttack());

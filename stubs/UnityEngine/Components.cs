@@ -1,0 +1,104 @@
+// Stand-in for Unity's engine: the built-in components and assets, plain holders of their state.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		[SerializeField] int pixelWidth;
+		[SerializeField] int pixelHeight;
+		public Texture() { }
+		public Texture(int width, int height) { pixelWidth = width; pixelHeight = height; }
+		public int width { get { return pixelWidth; } }
+		public int height { get { return pixelHeight; } }
+	}
+
+	public class Material : Object
+	{
+		public Color color = Color.white;
+		public Texture mainTexture;
+		public Vector2 mainTextureOffset = Vector2.zero;
+		public Vector2 mainTextureScale = new Vector2(1, 1);
+		public Material() { name = "Material"; }
+		public Material(Material source)
+		{
+			name = source.name;
+			color = source.color;
+			mainTexture = source.mainTexture;
+			mainTextureOffset = source.mainTextureOffset;
+			mainTextureScale = source.mainTextureScale;
+		}
+		public void SetColor(string propertyName, Color value) { if (propertyName == "_Color") color = value; }
+	}
+
+	public class Renderer : Component
+	{
+		[SerializeField] bool isEnabled = true;
+		[SerializeField] Material shared;
+		bool ownsMaterial;
+		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
+		public Material sharedMaterial { get { return shared; } set { shared = value; ownsMaterial = false; } }
+		/// <summary>As in Unity, the first read makes this renderer its own copy of the shared material.</summary>
+		public Material material
+		{
+			get
+			{
+				if (!ownsMaterial && shared != null) { shared = new Material(shared); ownsMaterial = true; }
+				return shared;
+			}
+			set { shared = value; ownsMaterial = false; }
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public Color color = Color.white;
+	}
+
+	public class AudioClip : Object
+	{
+		public AudioClip() { }
+		public AudioClip(string name) { this.name = name; }
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool loop;
+		public float volume = 1f;
+		bool playing;
+		/// <summary>Every clip this source has played, newest last, for the host's read-out.</summary>
+		public readonly List<string> played = new List<string>();
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = clip != null; if (clip != null) played.Add(clip.name); }
+		public void Stop() { playing = false; }
+		public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) played.Add(oneShot.name); }
+	}
+
+	public class Camera : Behaviour { }
+
+	public class ParticleSystem : Component
+	{
+		public float startLifetime = 1f;
+		public bool playOnAwake = true;
+		bool stopped;
+		public bool isPlaying { get { return playOnAwake ? !stopped : false; } }
+		public void Play() { playOnAwake = true; stopped = false; }
+		public void Stop() { stopped = true; }
+	}
+
+	public class Collider : Component
+	{
+		[SerializeField] bool isEnabled = true;
+		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public Vector3 size = Vector3.one;
+	}
+}
