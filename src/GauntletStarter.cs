@@ -12,6 +12,17 @@ public class GauntletStarter : MonoBehaviour
 	public GameObject sceneTransitionObject;
 	private GameObject sceneTransitGO;
 	
+	bool started;
+	
+	// Like the other screens: input is ignored for the first 0.5 s of the level, and Select starts
+	// the gauntlet only once, so later scenes (this object is kept through loads) never restart it.
+	void Update () {
+		if (Time.timeSinceLevelLoad > 0.5f && !started && Input.GetButtonDown("Select")) {
+			started = true;
+			StartTheGauntlet();
+		}
+	}
+	
 	/// <summary>
 	/// Real-game mode also flips battle data out of test mode and, one second later, once the
 	/// transition has had time to run, places the player and starts map generation.

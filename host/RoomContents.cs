@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// What the rooms hold: pickups, chests, stands, wells, fountains, the throwaway picker's content,
+/// the shop, armory, freebie and bonus rooms, and the five databases.
+/// </summary>
+public static class RoomContents
+{
+	public static void BuildPrefabs() { }
+	public static void Databases(GameObject database) { }
+}
