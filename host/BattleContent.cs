@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
@@ -6,6 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class BattleContent
 {
+	public static List<GameObject> weapons = new List<GameObject>(), startingWeapons = new List<GameObject>(), relics = new List<GameObject>(), consumables = new List<GameObject>();
 	public static void BuildPrefabs() { }
 	public static void Gauntlet() { }
 	public static void Region(RegionBattleData region) { }

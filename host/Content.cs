@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -50,5 +51,15 @@ public static class Content
 	/// <summary>The run's starting state, as the Inspector would hold it.</summary>
 	static void PlayerSetup(PlayerInstanceData data)
 	{
+		data.hp = data.maxHp = 30;
+		data.jp = data.maxJp = 10;
+		data.atk = 2;
+		data.def = 1;
+		data.prep = 1;
+		data.coins = 5;
+		data.weapons = new List<GameObject>(BattleContent.startingWeapons);
+		data.characterSprite = global::Build.Mat("TownGuard");
+		data.characterFaceIcon = global::Build.Mat("TownGuardFace");
+		data.characterName = "Town Guard";
 	}
 }
