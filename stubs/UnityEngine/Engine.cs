@@ -93,27 +93,38 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a method of the component by name, with the value as its first argument when it takes one.</summary>
+		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+
+		static MethodInfo FindMethod(Type type, string name, bool withValue)
+		{
+			string key = type.FullName + "." + name + (withValue ? "/1" : "/0");
+			MethodInfo found;
+			if (methodCache.TryGetValue(key, out found)) return found;
+			for (Type t = type; t != null && t != typeof(Component) && found == null; t = t.BaseType)
+			{
+				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.Where(m => m.Name == name).OrderByDescending(m => m.GetParameters().Length == (withValue ? 1 : 0)).FirstOrDefault();
+			}
+			methodCache[key] = found;
+			return found;
+		}
+
+		/// <summary>Calls a method of the component by name, with the value as its first argument when it takes one.</summary>
 		internal static bool CallByName(Component target, string name, object value, bool withValue)
 		{
-			for (Type t = target.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+			MethodInfo method = FindMethod(target.GetType(), name, withValue);
+			if (method == null) return false;
+			ParameterInfo[] parameters = method.GetParameters();
+			object[] args = new object[parameters.Length];
+			for (int i = 0; i < args.Length; i++)
 			{
-				MethodInfo[] methods = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where(m => m.Name == name).OrderByDescending(m => m.GetParameters().Length == (withValue ? 1 : 0)).ToArray();
-				if (methods.Length == 0) continue;
-				MethodInfo method = methods[0];
-				ParameterInfo[] parameters = method.GetParameters();
-				object[] args = new object[parameters.Length];
-				for (int i = 0; i < args.Length; i++)
-				{
-					if (i == 0 && withValue) args[i] = value;
-					else if (parameters[i].HasDefaultValue) args[i] = parameters[i].DefaultValue;
-					else args[i] = parameters[i].ParameterType.IsValueType ? Activator.CreateInstance(parameters[i].ParameterType) : null;
-				}
-				try { method.Invoke(target, args); }
-				catch (TargetInvocationException e) { Report(target, name, e.InnerException); }
-				return true;
+				if (i == 0 && withValue) args[i] = value;
+				else if (parameters[i].HasDefaultValue) args[i] = parameters[i].DefaultValue;
+				else args[i] = parameters[i].ParameterType.IsValueType ? Activator.CreateInstance(parameters[i].ParameterType) : null;
 			}
-			return false;
+			try { method.Invoke(target, args); }
+			catch (TargetInvocationException e) { Report(target, name, e.InnerException); }
+			return true;
 		}
 
 		static void Report(Component target, string method, Exception e)
