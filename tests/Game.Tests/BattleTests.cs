@@ -7,12 +7,17 @@ using Cond = BattleEnum.Condition;
 /// <summary>The battles, through the host-built battle rig and typed commands.</summary>
 public class BattleTests
 {
-	/// <summary>BattleTest mode up to the hero's first ring, carrying the named weapons (Sword and Sling by default).</summary>
-	static Play Fight(params string[] weapons)
+	/// <summary>BattleTest mode up to the hero's first ring, carrying the weapons named ("Sword|Sling" by default).</summary>
+	static Play Fight(string weapons = null, System.Action<PlayerInstanceData> kit = null)
 	{
 		Play p = new Play(1, GauntletStarter.GameMode.BattleTest);
 		p.Type("wait 0.5", "select", "wait 3");
-		if (weapons.Length > 0) Play.Find<PlayerInstanceData>().weapons = weapons.Select(w => BattleContent.weapons.First(x => x.name == w)).ToList();
+		PlayerInstanceData d = Play.Find<PlayerInstanceData>();
+		// Plain numbers for the sums below: attack 1, no defence, no starting shield.
+		d.atk = 1;
+		d.def = d.prep = 0;
+		if (weapons != null) d.weapons = weapons.Split('|').Select(w => BattleContent.weapons.First(x => x.name == w)).ToList();
+		if (kit != null) kit(d);
 		p.Type("select");
 		return Until(p, "ring: main");
 	}
@@ -46,7 +51,7 @@ public class BattleTests
 	[Fact]
 	public void TurnFlowPreemptiveThenRoundsWithTheRingMenu()
 	{
-		Play p = Fight("Sword", "Quake");
+		Play p = Fight("Sword|Quake");
 		Enemy slime = Get<Enemy>("Slime"), bat = Get<Enemy>("Bat");
 		// The Slime's preemptive shield went up before the first round; no enemy has had a turn.
 		Assert.Contains("battler: Slime HP 12/12 JP 0/0 SP 3", Status(p));
@@ -73,16 +78,147 @@ public class BattleTests
 	}
 
 	[Theory]
-	[InlineData("Sword Sling", "select,select,select,wait 1", "Slime HP 10/12 JP 0/0 SP 0\n")]
-	[InlineData("Sling Sword", "select,select,select,wait 0.5", "Slime HP 12/12 JP 0/0 SP 0 [Poison 3]")]
-	[InlineData("Quake Sword", "select,select,select,wait 1", "Slime HP 11/12 JP 0/0 SP 0\n", "Bat HP 5/8", "Hero HP 27/30 JP 6/10")]
-	[InlineData("Ward Sword", "select,select,wait 1", "Hero HP 30/30 JP 8/10 SP 4 impulse 10 coins 0 [Shielding 3]")]
+	[InlineData("Sword|Sling", "select,select,select,wait 1", "Slime HP 10/12 JP 0/0 SP 0\n")]
+	[InlineData("Sling|Sword", "select,select,select,wait 0.5", "Slime HP 12/12 JP 0/0 SP 0 [Poison 3]")]
+	[InlineData("Quake|Sword", "select,select,select,wait 1", "Slime HP 11/12 JP 0/0 SP 0\n", "Bat HP 5/8", "Hero HP 27/30 JP 6/10")]
+	[InlineData("Ward|Sword", "select,select,wait 1", "Hero HP 30/30 JP 8/10 SP 4 impulse 10 coins 5 [Shielding 3]")]
 	[InlineData("Moon Blade|Sword", "select,select,select,wait 1", "Slime HP 12/12 JP 0/0 SP 0 [Sleep 3]", "Hero attack0 Sun Blade")]
 	public void EachWeaponKindLandsItsHit(string weapons, string commands, params string[] expected)
 	{
-		Play p = Fight(weapons.Split(weapons.Contains('|') ? '|' : ' '));
+		Play p = Fight(weapons);
 		p.Type(commands.Split(','));
 		string s = Status(p) + "Hero attack0 " + Get<Ally>("Hero").attack0.GetTitle();
 		foreach (string e in expected) Assert.Contains(e, s);
+	}
+
+	[Theory]
+	[InlineData("wait 0.05", "HP 10/12", false)]
+	[InlineData("wait 0.2", "HP 8/12", true)]
+	[InlineData("wait 0.35", "HP 10/12", false)]
+	public void SelectInsideTheHitWindowLandsTheSweetSpot(string wait, string slime, bool sweet)
+	{
+		// The Sword lands at 0.45 s into its swing; its window is 0.38 to 0.52 s. The target's
+		// Select comes 0.27 s into the swing.
+		Play p = Fight();
+		p.Type("select", "select", "select", wait, "select");
+		Assert.Equal(sweet, Play.Find<AttackAnimationScreenFX>() != null);
+		Assert.Contains(sweet ? "7" : "5", Engine.AllObjects().Select(go => go.GetComponent<CombatText>()).Where(c => c != null).Select(c => c.textMesh.text));
+		Assert.Contains("battler: Slime " + slime + " JP 0/0 SP 0", Status(p));
+	}
+
+	[Fact]
+	public void ConditionsTickAtTurnStartAndSleepOrKnockdownSkipTurns()
+	{
+		Play p = Fight();
+		Ally hero = Get<Ally>("Hero");
+		foreach (Cond c in new[] { Cond.Poison, Cond.Bleed, Cond.Shielding }) hero.ApplyCondition(c);
+		Get<Enemy>("Slime").ApplyCondition(Cond.Sleep);
+		Get<Enemy>("Bat").ApplyCondition(Cond.Knockdown);
+		p.Type("select", "select", "down", "select");
+		Until(p, "ring: main");
+		// No enemy attacked; the shield's 1 point took the poison's 1 and the bleed's 1 got through.
+		string s = Status(p);
+		Assert.Contains("Hero HP 29/30 JP 10/10 SP 0 impulse 10 coins 5 [Poison 2, Bleed 2, Shielding 2]", s);
+		Assert.Contains("Slime HP 12/12 JP 0/0 SP 3 [Sleep 2]", s);
+		Assert.Contains("Bat HP 4/8 JP 0/0 SP 0\n", s);
+	}
+
+	[Fact]
+	public void EnemiesPickTheQualifyingActionOfHighestPriority()
+	{
+		Play p = Fight();
+		Enemy slime = Get<Enemy>("Slime"), bat = Get<Enemy>("Bat");
+		slime.hp = 5;
+		p.Type("select", "select", "down", "select");
+		Until(p, "ring: main");
+		// Below 8 HP the Slime spits Acid (priority 2); the Bat's Screech waits for its 2nd turn.
+		Assert.Equal(new[] { 1, 0 }, bat.actions.Select(a => a.timesUsed));
+		Assert.Equal(new[] { 0, 1 }, slime.actions.Select(a => a.timesUsed));
+		Assert.Contains("[Poison 2, Bleed 2]", Status(p));
+	}
+
+	[Fact]
+	public void AConsumableIsUsedAndGone()
+	{
+		Play p = Fight(null, d => d.consumables.Add(BattleContent.consumables[0]));
+		Ally hero = Get<Ally>("Hero");
+		hero.hp = 10;
+		p.Type("down", "select");
+		Assert.Contains("ring: item > Potion", Status(p));
+		p.Type("select", "wait 1");
+		Assert.Contains("Hero HP 18/30", Status(p));
+		Assert.Empty(hero.consumables);
+		Assert.Empty(hero.consumableObjects);
+	}
+
+	[Fact]
+	public void TheRelicStrikesBackAtTheFirstHit()
+	{
+		Play p = Fight(null, d => d.relics.Add(BattleContent.relics[0]));
+		p.Type("select", "select", "down", "select");
+		Until(p, "ring: main");
+		// The Slime's Tackle set off the Retort (power 3 + attack 1) against its 3 shield points;
+		// the Bat's bite after it did not, the ring answering once a battle.
+		string s = Status(p);
+		Assert.Contains("Slime HP 11/12 JP 0/0 SP 0", s);
+		Assert.Contains("Bat HP 4/8", s);
+		Assert.Contains("Hero HP 23/30", s);
+	}
+
+	[Fact]
+	public void ADyingBatUsesItsDeathAttackFirst()
+	{
+		Play p = Fight();
+		Get<Enemy>("Bat").hp = 1;
+		p.Type("select", "select", "down", "select");
+		Until(p, "ring: main");
+		// Its Last Gasp (1 damage, 5 coins) came before the Slime's Tackle (4).
+		string s = Status(p);
+		Assert.Contains("Bat HP 0/8 JP 0/0 SP 0 dead", s);
+		Assert.Contains("Hero HP 25/30 JP 10/10 SP 0 impulse 10 coins 10", s);
+		Assert.Equal(1, Get<Enemy>("Slime").myTurnCount);
+	}
+
+	[Fact]
+	public void AFullImpulseMeterGivesTheHeroAnExtraTurn()
+	{
+		Play p = Fight();
+		Ally hero = Get<Ally>("Hero");
+		Build.Set(hero, "impulse", 95);
+		p.Type("select", "select", "select");
+		Until(p, "ring: main");
+		Assert.Contains("impulse 5", Status(p));
+		Assert.Equal(2, hero.myTurnCount);
+		Assert.Equal(0, Get<Enemy>("Slime").myTurnCount);
+	}
+
+	[Fact]
+	public void TheBattleTestReloadsAfterAWinAndKeepsTheHerosState()
+	{
+		Play p = Fight("Quake|Sword");
+		Assert.Equal("TheGauntlet", p.host.Scene);
+		Enemy slime = Get<Enemy>("Slime");
+		slime.hp = 1;
+		slime.sp = 0;
+		Get<Enemy>("Bat").hp = 1;
+		p.Type("select", "select", "select");
+		Until(p, "Bat HP 0/8 JP 0/0 SP 0 dead");
+		BattleManager won = Play.Find<BattleManager>();
+		Until(p, "Slime HP 12/12");
+		Assert.True(won == null);
+		Until(p, "ring: main");
+		// Quake's recoil (2 + attack 1) and the Bat's Last Gasp (1) carried into the new battle.
+		Assert.Contains("Hero HP 26/30 JP 6/10", Status(p));
+		Assert.Contains("Slime HP 12/12 JP 0/0 SP 3", Status(p));
+	}
+
+	[Fact]
+	public void LosingLoadsYouLose()
+	{
+		Play p = Fight();
+		Get<Ally>("Hero").hp = 1;
+		p.Type("select", "select", "select", "wait 6");
+		Assert.Equal("You Lose", p.host.Scene);
+		p.NoErrors();
 	}
 }
