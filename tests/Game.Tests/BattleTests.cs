@@ -3,6 +3,8 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 using Cond = BattleEnum.Condition;
+using Kind = BattleEnum.AttackType;
+using Param = Enemy.ActionParameters;
 
 /// <summary>The battles, through the host-built battle rig and typed commands.</summary>
 public class BattleTests
@@ -152,17 +154,18 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void TheRelicStrikesBackAtTheFirstHit()
+	public void TheRelicStrikesBackAtWhoeverHitTheHero()
 	{
 		Play p = Fight(null, d => d.relics.Add(BattleContent.relics[0]));
+		Get<Enemy>("Slime").ApplyCondition(Cond.Sleep);
 		p.Type("select", "select", "down", "select");
 		Until(p, "ring: main");
-		// The Slime's Tackle set off the Retort (power 3 + attack 1) against its 3 shield points;
-		// the Bat's bite after it did not, the ring answering once a battle.
+		// The sleeping Slime let the Bat bite first; the Retort (3 + attack 1, less its defence 1)
+		// answered the Bat.
 		string s = Status(p);
-		Assert.Contains("Slime HP 11/12 JP 0/0 SP 0", s);
-		Assert.Contains("Bat HP 4/8", s);
-		Assert.Contains("Hero HP 23/30", s);
+		Assert.Contains("Bat HP 1/8", s);
+		Assert.Contains("Slime HP 12/12 JP 0/0 SP 3 [Sleep 2]", s);
+		Assert.Contains("Hero HP 27/30", s);
 	}
 
 	[Fact]
@@ -220,5 +223,133 @@ public class BattleTests
 		p.Type("select", "select", "select", "wait 6");
 		Assert.Equal("You Lose", p.host.Scene);
 		p.NoErrors();
+	}
+
+	// ---- the rules the jobs rest on ----
+
+	/// <summary>A battler as its prefab makes it, outside a battle: awake, at full HP.</summary>
+	static T Spawn<T>(GameObject prefab) where T : Stats
+	{
+		T s = ((GameObject)Object.Instantiate(prefab)).GetComponent<T>();
+		s.hp = s.maxHp;
+		return s;
+	}
+
+	static string State(Stats s)
+	{
+		return "HP " + s.hp + " SP " + s.sp + " [" + string.Join(", ", s.conditions.Where(c => c.Value > 0).Select(c => c.Key + " " + c.Value)) + "]";
+	}
+
+	[Theory]
+	[InlineData("", 12, 2, 0, 9, 1f, Kind.Damage, Cond.None, "HP 5 SP 0 [] 8")]
+	[InlineData("", 12, 5, 0, 1, 1f, Kind.Damage, Cond.None, "HP 11 SP 0 [] 8")]
+	[InlineData("", 12, 0, 0, 4, 1.5f, Kind.Damage, Cond.None, "HP 6 SP 0 [] 8")]
+	[InlineData("Vulnerable", 12, 2, 0, 9, 1f, Kind.Damage, Cond.None, "HP 2 SP 0 [Vulnerable 3] 8")]
+	[InlineData("Toughness", 12, 2, 0, 9, 1f, Kind.Damage, Cond.None, "HP 8 SP 0 [Toughness 3] 8")]
+	[InlineData("Dodge", 12, 0, 0, 9, 1f, Kind.Damage, Cond.Poison, "HP 12 SP 0 [Dodge 3] 8")]
+	[InlineData("Sleep", 12, 0, 0, 2, 1f, Kind.Damage, Cond.Bleed, "HP 10 SP 0 [Bleed 3] 8")]
+	[InlineData("", 12, 0, 3, 5, 1f, Kind.Damage, Cond.None, "HP 10 SP 0 [] 8")]
+	[InlineData("", 12, 0, 6, 5, 1f, Kind.Damage, Cond.None, "HP 12 SP 1 [] 8")]
+	[InlineData("Thorns", 12, 0, 0, 2, 1f, Kind.Damage, Cond.None, "HP 10 SP 0 [Thorns 3] 7")]
+	[InlineData("Dodge,Thorns", 12, 0, 0, 2, 1f, Kind.Damage, Cond.None, "HP 12 SP 0 [Dodge 3, Thorns 3] 7")]
+	[InlineData("", 5, 0, 0, 20, 1f, Kind.Healing, Cond.None, "HP 12 SP 0 [] 8")]
+	[InlineData("", 5, 9, 0, 0, 1f, Kind.Healing, Cond.Force, "HP 6 SP 0 [Force 3] 8")]
+	[InlineData("", 12, 0, 90, 20, 1f, Kind.Shielding, Cond.None, "HP 12 SP 99 [] 8")]
+	public void TakeHitResolvesAgainstDefenceConditionsAndShield(string had, int hp, int def, int sp, int power, float percent, Kind kind, Cond condition, string expected)
+	{
+		new GameHost(1, GauntletStarter.GameMode.BattleTest);
+		Enemy slime = Spawn<Enemy>(BattleContent.slime), bat = Spawn<Enemy>(BattleContent.bat);
+		slime.hp = hp;
+		slime.def = def;
+		slime.sp = sp;
+		foreach (string c in had.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)) slime.conditions[(Cond)System.Enum.Parse(typeof(Cond), c)] = 3;
+		// The Bat (attack 0, defence 1) hits the Slime (attack 1); Thorns sends 2 x 1 back to it.
+		slime.TakeHit(bat, new BattleEnum.AttackParams(power, percent, kind, condition));
+		Assert.Equal(expected, State(slime) + " " + bat.hp);
+		Assert.Empty(Engine.errors);
+	}
+
+	[Theory]
+	[InlineData(Cond.Poison, 1, Cond.Poison, "[Poison 3]")]
+	[InlineData(Cond.Poison, 5, Cond.Poison, "[Poison 5]")]
+	[InlineData(Cond.Force, 3, Cond.Weakness, "[Weakness 3]")]
+	[InlineData(Cond.Weakness, 2, Cond.Force, "[Force 3]")]
+	[InlineData(Cond.Toughness, 3, Cond.Vulnerable, "[Vulnerable 3]")]
+	[InlineData(Cond.Vulnerable, 3, Cond.Toughness, "[Toughness 3]")]
+	[InlineData(Cond.Knockdown, 0, Cond.Knockdown, "[Knockdown 1]")]
+	[InlineData(Cond.Sleep, 2, Cond.None, "[Sleep 2]")]
+	public void ApplyConditionRefreshesButNeverShortensAndCancelsItsOpposite(Cond had, int count, Cond applied, string expected)
+	{
+		new GameHost(1, GauntletStarter.GameMode.BattleTest);
+		Ally hero = Spawn<Ally>(BattleContent.hero);
+		hero.conditions[had] = count;
+		hero.ApplyCondition(applied);
+		Assert.EndsWith(expected, State(hero));
+	}
+
+	[Theory]
+	[InlineData(Param.HPGreaterThanX, 10, 12, 0, 1)]
+	[InlineData(Param.HPGreaterThanX, 12, 12, 0, 0)]
+	[InlineData(Param.HPLessThanX, 8, 7, 0, 1)]
+	[InlineData(Param.TurnNumberEqualsX, 2, 12, 1, 1)]
+	[InlineData(Param.TurnNumberGreaterThanX, 2, 12, 1, 0)]
+	[InlineData(Param.TurnNumberLessThanX, 2, 12, 0, 1)]
+	[InlineData(Param.EveryXTurns, 3, 12, 5, 1)]
+	[InlineData(Param.EveryXTurns, 3, 12, 3, 0)]
+	[InlineData(Param.RandomXPercent, 100, 12, 0, 1)]
+	[InlineData(Param.EnemiesAliveEqualsX, 2, 12, 0, 1)]
+	[InlineData(Param.EnemiesAliveEqualsX, 1, 12, 0, 0)]
+	[InlineData(Param.HasBeenUsedLessThanXTimes, 1, 12, 0, 1)]
+	[InlineData(Param.HasConditionNumberX, (int)Cond.Prepared, 12, 0, 1)]
+	public void AnEnemyActionQualifiesByItsParameter(Param parameter, int x, int hp, int turnsTaken, int used)
+	{
+		// The Slime's Acid (priority 2) gets the parameter; its Tackle (priority 1) always qualifies.
+		Play p = Fight();
+		Enemy slime = Get<Enemy>("Slime");
+		slime.actions[1].parameter1 = parameter;
+		slime.actions[1].x1 = x;
+		slime.hp = hp;
+		slime.myTurnCount = turnsTaken;
+		if (parameter == Param.HasConditionNumberX) slime.ApplyCondition(Cond.Prepared);
+		p.Type("select", "select", "down", "select");
+		Until(p, "ring: main");
+		Assert.Equal(new[] { 1 - used, used }, slime.actions.Select(a => a.timesUsed));
+	}
+
+	[Theory]
+	[InlineData(AllyInterruptListener.InterruptType.DamageTaken, 3, true, 10, 3, Cond.None, "True False")]
+	[InlineData(AllyInterruptListener.InterruptType.DamageTaken, 3, false, 10, 3, Cond.None, "True True")]
+	[InlineData(AllyInterruptListener.InterruptType.DamageTaken, 3, true, 10, 2, Cond.None, "False False")]
+	[InlineData(AllyInterruptListener.InterruptType.HPisAtOrBelow, 10, true, 10, 1, Cond.None, "True False")]
+	[InlineData(AllyInterruptListener.InterruptType.HPisAtOrBelow, 10, true, 11, 1, Cond.None, "False False")]
+	[InlineData(AllyInterruptListener.InterruptType.GainedCondition, (int)Cond.Sleep, true, 10, 1, Cond.Thorns, "True False")]
+	[InlineData(AllyInterruptListener.InterruptType.GainedCondition, (int)Cond.Sleep, true, 10, 1, Cond.Poison, "False False")]
+	[InlineData(AllyInterruptListener.InterruptType.RandomChance, 99, false, 10, 1, Cond.None, "True True")]
+	public void AnInterruptListenerAnswersItsTrigger(AllyInterruptListener.InterruptType type, int parameter, bool once, int hp, int damage, Cond condition, string expected)
+	{
+		new GameHost(1, GauntletStarter.GameMode.BattleTest);
+		GameObject relicAttack = BattleContent.relics[0].GetComponent<Relic>().ReturnAttackObject();
+		AllyInterruptListener listener = ((GameObject)Object.Instantiate(relicAttack)).GetComponent<AllyInterruptListener>();
+		listener.type = type;
+		listener.interruptParameter = parameter;
+		listener.onlyOncePerBattle = once;
+		Assert.Equal(expected, listener.CheckForInterrupt(hp, damage, condition) + " " + listener.CheckForInterrupt(hp, damage, condition));
+	}
+
+	[Theory]
+	[InlineData("Slime", false, true, 5)]
+	[InlineData("Bat", false, false, 10)]
+	[InlineData("Bat", true, false, 5)]
+	public void ADeathAttackDefersDeathUnlessAsleep(string victim, bool asleep, bool deadAtOnce, int coins)
+	{
+		Play p = Fight();
+		Enemy e = Get<Enemy>(victim);
+		e.TakeHit(Get<Ally>("Hero"), new BattleEnum.AttackParams(50, 1f, Kind.Damage, Cond.None));
+		if (asleep) e.ApplyCondition(Cond.Sleep);
+		Assert.Equal(deadAtOnce, e.AmIDead());
+		p.Type("select", "select", "select");
+		Until(p, "ring: main");
+		Assert.True(e.AmIDead());
+		Assert.Contains("coins " + coins, Status(p));
 	}
 }
