@@ -105,7 +105,7 @@ public static class BattleContent
 		consumables = new List<GameObject> { potion };
 
 		hero = Hero();
-		slime = Monster("Slime", 12, 1, 0, m => {
+		slime = Monster("Slime", 12, 0, 0, m => {
 			m.preemptiveAttacks = new[] { Foe(m, "Harden", Scheme.Self, Kind.Shielding, 3, Cond.None) };
 			m.actions = new[] {
 				Action("Tackle", Foe(m, "Tackle", Scheme.Ally, Kind.Damage, 3, Cond.None), Param.Always, 1, 1),
@@ -121,7 +121,7 @@ public static class BattleContent
 			m.deathAttack = Foe(m, "Last Gasp", Scheme.Ally, Kind.Damage, 1, Cond.None);
 			m.deathAttack.miscellaneous = new EnemyAttack.Miscellaneous(true, BattleEnum.AttackMiscVariable.Coins, 5);
 		});
-		ogre = Monster("Ogre", 24, 2, 1, m => {
+		ogre = Monster("Ogre", 24, 1, 1, m => {
 			m.actions = new[] { Action("Club", Foe(m, "Club", Scheme.Ally, Kind.Damage, 4, Cond.None), Param.Always, 1, 1) };
 		});
 		battlePrefab = Rig();

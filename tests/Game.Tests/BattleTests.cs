@@ -175,10 +175,10 @@ public class BattleTests
 		Get<Enemy>("Bat").hp = 1;
 		p.Type("select", "select", "down", "select");
 		Until(p, "ring: main");
-		// Its Last Gasp (1 damage, 5 coins) came before the Slime's Tackle (4).
+		// Its Last Gasp (1 damage, 5 coins) came before the Slime's Tackle (3).
 		string s = Status(p);
 		Assert.Contains("Bat HP 0/8 JP 0/0 SP 0 dead", s);
-		Assert.Contains("Hero HP 25/30 JP 10/10 SP 0 impulse 10 coins 10", s);
+		Assert.Contains("Hero HP 26/30 JP 10/10 SP 0 impulse 10 coins 10", s);
 		Assert.Equal(1, Get<Enemy>("Slime").myTurnCount);
 	}
 
@@ -250,8 +250,8 @@ public class BattleTests
 	[InlineData("Sleep", 12, 0, 0, 2, 1f, Kind.Damage, Cond.Bleed, "HP 10 SP 0 [Bleed 3] 8")]
 	[InlineData("", 12, 0, 3, 5, 1f, Kind.Damage, Cond.None, "HP 10 SP 0 [] 8")]
 	[InlineData("", 12, 0, 6, 5, 1f, Kind.Damage, Cond.None, "HP 12 SP 1 [] 8")]
-	[InlineData("Thorns", 12, 0, 0, 2, 1f, Kind.Damage, Cond.None, "HP 10 SP 0 [Thorns 3] 7")]
-	[InlineData("Dodge,Thorns", 12, 0, 0, 2, 1f, Kind.Damage, Cond.None, "HP 12 SP 0 [Dodge 3, Thorns 3] 7")]
+	[InlineData("Thorns", 12, 0, 0, 2, 1f, Kind.Damage, Cond.None, "HP 10 SP 0 [Thorns 3] 5")]
+	[InlineData("Dodge,Thorns", 12, 0, 0, 2, 1f, Kind.Damage, Cond.None, "HP 12 SP 0 [Dodge 3, Thorns 3] 5")]
 	[InlineData("", 5, 0, 0, 20, 1f, Kind.Healing, Cond.None, "HP 12 SP 0 [] 8")]
 	[InlineData("", 5, 9, 0, 0, 1f, Kind.Healing, Cond.Force, "HP 6 SP 0 [Force 3] 8")]
 	[InlineData("", 12, 0, 90, 20, 1f, Kind.Shielding, Cond.None, "HP 12 SP 99 [] 8")]
@@ -263,7 +263,8 @@ public class BattleTests
 		slime.def = def;
 		slime.sp = sp;
 		foreach (string c in had.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)) slime.conditions[(Cond)System.Enum.Parse(typeof(Cond), c)] = 3;
-		// The Bat (attack 0, defence 1) hits the Slime (attack 1); Thorns sends 2 x 1 back to it.
+		// The Bat (attack 0, defence 1) hits the Slime; Thorns sends 2 x the Slime's attack back.
+		slime.atk = 2;
 		slime.TakeHit(bat, new BattleEnum.AttackParams(power, percent, kind, condition));
 		Assert.Equal(expected, State(slime) + " " + bat.hp);
 		Assert.Empty(Engine.errors);
