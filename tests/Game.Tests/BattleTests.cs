@@ -108,6 +108,19 @@ public class BattleTests
 		Assert.Contains("battler: Slime " + slime + " JP 0/0 SP 0", Status(p));
 	}
 
+	[Theory]
+	[InlineData(true, "Hero HP 29/30")]
+	[InlineData(false, "Hero HP 27/30")]
+	public void SelectInsideAnEnemyHitsWindowBlocksHalfOfIt(bool block, string hero)
+	{
+		Play p = Fight();
+		p.Type("select", "select", "down", "select");
+		AttackAnimation tackle = Get<Enemy>("Slime").actions[0].attack.atkAnimation;
+		for (int f = 0; f < 600 && (!tackle.isPlaying || tackle.timeIntoAnimation < 0.4f); f++) p.Type("wait 0.01");
+		p.Type(block ? "select" : "wait 0.25");
+		Assert.Contains(hero, Status(p));
+	}
+
 	[Fact]
 	public void ConditionsTickAtTurnStartAndSleepOrKnockdownSkipTurns()
 	{
