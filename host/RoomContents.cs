@@ -6,6 +6,7 @@ using UnityEngine;
 /// </summary>
 public static class RoomContents
 {
+	public static GameObject shopRoom, armoryRoom, freebieRoom, bonusRoom, smallChest; // TEMP (map branch only) until RoomContents lands
 	public static void BuildPrefabs() { }
 	public static void Databases(GameObject database) { }
 }
