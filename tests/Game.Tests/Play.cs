@@ -24,7 +24,7 @@ public class Play
 	/// <summary>From the title to the chosen mode's first scene.</summary>
 	public Play ToGauntlet()
 	{
-		Type("wait 0.5", "select", "wait 2.5", "select", "wait 2");
+		Type("wait 0.5", "select", "wait 3", "select", "wait 2");
 		return this;
 	}
 
