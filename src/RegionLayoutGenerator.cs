@@ -74,8 +74,8 @@ public class RegionLayoutGenerator : MapEnum
                 int possibleBlankRoom = Random.Range(0, roomTotal - 1);
 
                 // Repeats and room 12 are dropped, so fewer blanks than the rolled count can
-                // result.
-                if(!blankRooms.Contains(possibleBlankRoom) && possibleBlankRoom != 12) //Color Rooms cannot be blank, and will mess with some parts of the logic below if they are, so we want this to happen.
+                // result. Blanking both 13 and 17 would leave room 12 without a door.
+                if(!blankRooms.Contains(possibleBlankRoom) && possibleBlankRoom != 12 && !((possibleBlankRoom == 13 || possibleBlankRoom == 17) && blankRooms.Contains(30 - possibleBlankRoom))) //Color Rooms cannot be blank, and will mess with some parts of the logic below if they are, so we want this to happen.
                 {
                     blankRooms.Add(possibleBlankRoom);
                 }

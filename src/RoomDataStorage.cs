@@ -64,13 +64,13 @@ public class RoomDataStorage : MapEnum {
 
 	/// <summary>
 	/// The order of the Decide calls matters: each pick goes into assignedLocations and later picks
-	/// skip those rooms, so teleports, armory and shop claim dead ends before freebies and
-	/// monsters.
+	/// skip those rooms, so teleports take their islands' rooms before the boss can, and teleports,
+	/// armory and shop claim dead ends before freebies and monsters.
 	/// </summary>
 	public void InstantiateRooms(){
 		DecideStartingLocation ();
-		DecideBossLocation ();
 		DecideTeleporterLocations ();
+		DecideBossLocation ();
 		DecideArmoryLocation ();
 		DecideShopLocation ();
 		DecideBonusLocation ();
