@@ -61,8 +61,9 @@ public static class MapContent
 
 		emptyRoom = Build.Prefab(Room<EmptyRoom>("EmptyRoom"));
 		startingRoom = Room<EmptyRoom>("StartingRoom");
-		// The player starts on (5, 5) from the centre: two up and two left is the tile below a
-		// left-facing jump pad's right side, two up and one right the tile beside the block.
+		// The player starts on (5, 5) from the centre. Two tiles up, a left-facing jump pad lies two
+		// steps left (it carries the player over itself) and the block two steps right, clear of
+		// the door lanes (x or y of +-5).
 		JumpPad(startingRoom.transform, -15, 25, JumpLeftLayer);
 		GameObject block = Build.Obj("PushableBlock", startingRoom.transform, 25, 25, 0, "PushableTile", WalkableLayer);
 		Build.Render(block);
