@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
@@ -6,7 +7,32 @@ using UnityEngine;
 /// </summary>
 public static class BattleContent
 {
-	public static void BuildPrefabs() { }
+	// TEMPORARY placeholders (rooms branch) until the battle content lands.
+	public static List<GameObject> weapons = new List<GameObject>(), relics = new List<GameObject>(), consumables = new List<GameObject>();
+
+	public static void BuildPrefabs()
+	{
+		weapons.Clear(); relics.Clear(); consumables.Clear();
+		for (int i = 0; i < 6; i++)
+		{
+			GameObject w = Build.Obj("Weapon" + i);
+			Weapon wep = Build.Add<Weapon>(w);
+			wep.icon = Build.Mat("Weapon" + i + "Icon");
+			wep.targetTag = (Weapon.TargetTag)(i % 4);
+			wep.costTag = (Weapon.CostTag)(i % 5);
+			weapons.Add(Build.Prefab(w));
+		}
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject r = Build.Obj("Relic" + i);
+			Build.Add<Relic>(r).icon = Build.Mat("Relic" + i + "Icon");
+			relics.Add(Build.Prefab(r));
+			GameObject c = Build.Obj("Consumable" + i);
+			Build.Add<ItemAttack>(c);
+			Build.Add<Consumable>(c).icon = Build.Mat("Consumable" + i + "Icon");
+			consumables.Add(Build.Prefab(c));
+		}
+	}
 	public static void Gauntlet() { }
 	public static void Region(RegionBattleData region) { }
 	public static void Status(StringBuilder s) { }
