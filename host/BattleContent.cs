@@ -8,11 +8,11 @@ using UnityEngine;
 public static class BattleContent
 {
 	// TEMPORARY placeholders (rooms branch) until the battle content lands.
-	public static List<GameObject> weapons = new List<GameObject>(), relics = new List<GameObject>(), consumables = new List<GameObject>();
+	public static List<GameObject> weapons = new List<GameObject>(), startingWeapons = new List<GameObject>(), relics = new List<GameObject>(), consumables = new List<GameObject>();
 
 	public static void BuildPrefabs()
 	{
-		weapons.Clear(); relics.Clear(); consumables.Clear();
+		weapons.Clear(); startingWeapons.Clear(); relics.Clear(); consumables.Clear();
 		for (int i = 0; i < 6; i++)
 		{
 			GameObject w = Build.Obj("Weapon" + i);
@@ -21,6 +21,7 @@ public static class BattleContent
 			wep.targetTag = (Weapon.TargetTag)(i % 4);
 			wep.costTag = (Weapon.CostTag)(i % 5);
 			weapons.Add(Build.Prefab(w));
+			if (i < 2) startingWeapons.Add(w);
 		}
 		for (int i = 0; i < 2; i++)
 		{
