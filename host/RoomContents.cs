@@ -7,7 +7,8 @@ using UnityEngine;
 /// What the rooms hold: pickups, chests, stands, wells, fountains, the shop, armory, freebie and
 /// bonus rooms, and the five databases. Things the player faces sit on layer 13 with their tag and
 /// a tile-sized box; rooms are 160 by 120 with their centre at the prefab's origin, so tile centres
-/// are odd multiples of 5 and the middle rows and columns stay free for the doors.
+/// are odd multiples of 5 and the middle rows and columns stay free for the doors. Contents stand in
+/// the row two tiles below the centre.
 /// </summary>
 public static class RoomContents
 {
@@ -48,9 +49,9 @@ public static class RoomContents
 		shop.boosterCost = BoosterCost;
 		shop.relicCost = RelicCost;
 		shop.weaponCost = WeaponCost;
-		shop.pickupsGoHere = Build.Obj("PickupsGoHere", r, -35, 25).transform;
-		shop.smallChestsGoHere = Build.Obj("SmallChestsGoHere", r, -15, 25).transform;
-		shop.bigThingsGoHere = Build.Obj("BigThingsGoHere", r, 15, 25).transform;
+		shop.pickupsGoHere = Build.Obj("PickupsGoHere", r, -35, -25).transform;
+		shop.smallChestsGoHere = Build.Obj("SmallChestsGoHere", r, -15, -25).transform;
+		shop.bigThingsGoHere = Build.Obj("BigThingsGoHere", r, 15, -25).transform;
 		shop.pickupSign = Sign(r, -35);
 		shop.smallChestSign = Sign(r, -15);
 		shop.bigThingSign = Sign(r, 15);
@@ -61,24 +62,24 @@ public static class RoomContents
 		shopRoom = Build.Prefab(shop.gameObject);
 
 		ArmoryRoom armory = Room<ArmoryRoom>("ArmoryRoom");
-		armory.weaponStand1 = WeaponStandAt(armory.transform, -15, 25);
-		armory.weaponStand2 = WeaponStandAt(armory.transform, 15, 25);
+		armory.weaponStand1 = WeaponStandAt(armory.transform, -15, -25);
+		armory.weaponStand2 = WeaponStandAt(armory.transform, 15, -25);
 		armory.weaponStand1.partOfArmoryRoom = armory.weaponStand2.partOfArmoryRoom = true;
 		armoryRoom = Build.Prefab(armory.gameObject);
 
 		// The freebie room hands out a weapon and a relic; the bonus room (no class of its own, so a
 		// FreebieRoom too) a booster, a wishing well and a fairy fountain. Each rolls a chest or a pickup.
 		Transform freebie = Room<FreebieRoom>("FreebieRoom").transform;
-		RandomPickupAt(freebie, -35, 25);
-		WeaponStandAt(freebie, 15, 25);
-		RelicStandAt(freebie, 35, 25);
+		RandomPickupAt(freebie, -35, -25);
+		WeaponStandAt(freebie, 15, -25);
+		RelicStandAt(freebie, 35, -25);
 		freebieRoom = Build.Prefab(freebie.gameObject);
 
 		Transform bonus = Room<FreebieRoom>("BonusRoom").transform;
-		RandomPickupAt(bonus, -35, 25);
-		BoosterStandAt(bonus, -15, 25);
-		WellAt(bonus, 15, 25);
-		FountainAt(bonus, 35, 25);
+		RandomPickupAt(bonus, -35, -25);
+		BoosterStandAt(bonus, -15, -25);
+		WellAt(bonus, 15, -25);
+		FountainAt(bonus, 35, -25);
 		bonusRoom = Build.Prefab(bonus.gameObject);
 	}
 
@@ -233,7 +234,7 @@ public static class RoomContents
 
 	static ShopSign Sign(Transform room, float x)
 	{
-		TextMesh text = Build.Text("ShopSign", room, x, 35);
+		TextMesh text = Build.Text("ShopSign", room, x, -35);
 		ShopSign sign = Build.Add<ShopSign>(text.gameObject);
 		sign.costText = text;
 		return sign;
