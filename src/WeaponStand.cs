@@ -99,7 +99,7 @@ public class WeaponStand : NPC {
 	public void RemoveThisWeapon() {
 		DestroyFloatingSprite ();
 		//Remove save data
-		open = false;
+		open = true;
 
 		if (openPFX != null) {
 			Instantiate(openPFX, transform.position, Quaternion.identity);
