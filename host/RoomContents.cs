@@ -90,7 +90,7 @@ public static class RoomContents
 		DatabaseManager manager = Build.Add<DatabaseManager>(database);
 
 		manager.pickups = Build.Add<PickupDatabase>(database);
-		manager.pickups.chanceOfNothing = 1;
+		manager.pickups.chanceOfNothing = 0;
 		manager.pickups.possiblePickups = new[] {
 			Make<PickupDatabase.Pickup>("Food", PickupDatabase.PickupType.Food, hpPickup, 2),
 			Make<PickupDatabase.Pickup>("Drink", PickupDatabase.PickupType.Drink, jpPickup, 1),
@@ -114,7 +114,7 @@ public static class RoomContents
 	}
 
 	/// <summary>An entry of a database list, made through its private constructor as the Inspector would fill it.</summary>
-	static T Make<T>(params object[] args)
+	public static T Make<T>(params object[] args)
 	{
 		return (T)Activator.CreateInstance(typeof(T), BindingFlags.Instance | BindingFlags.NonPublic, null, args, null);
 	}
