@@ -91,8 +91,6 @@ public static class MapContent
 		bossRoom = Room<BossRoom>("BossRoom");
 		bossRoom.GetComponent<BossRoom>().monsterNPC = Monster(bossRoom);
 		Build.Prefab(bossRoom);
-		// TEMP until RoomContents' rooms land: stand-ins so the lists are not empty.
-		if (RoomContents.shopRoom == null) RoomContents.shopRoom = RoomContents.armoryRoom = RoomContents.freebieRoom = RoomContents.bonusRoom = emptyRoom;
 	}
 
 	/// <summary>
