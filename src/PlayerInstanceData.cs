@@ -28,8 +28,9 @@ public class PlayerInstanceData : MonoBehaviour {
 
 	const int maxWeapons = 4;
 	const int maxConsumables = 5;
-	// Stands and chests set their open flag back to false right after handing the thing over, so
-	// they are resolved a moment later, while the player holds the thing above their head.
+	// Relic and booster stands set their open flag back to false right after handing the thing
+	// over, so stands and chests are resolved a moment later, while the player holds the thing
+	// above their head.
 	const float resolveDelay = 1f;
 
 	GameObject pendingWeapon;
