@@ -27,9 +27,14 @@ public class BattleTests
 	/// <summary>Waits until the battle's status shows the text.</summary>
 	static Play Until(Play p, string text, float seconds = 15)
 	{
-		for (float t = 0; t < seconds && !Battle().Contains(text); t += 0.1f) p.Type("wait 0.1");
-		Assert.Contains(text, Battle());
+		Assert.True(Shows(p, text, seconds), text + " not in " + Battle());
 		return p;
+	}
+
+	static bool Shows(Play p, string text, float seconds = 15)
+	{
+		for (float t = 0; t < seconds && !Battle().Contains(text); t += 0.1f) p.Type("wait 0.1");
+		return Battle().Contains(text);
 	}
 
 	static string Battle()
@@ -48,6 +53,74 @@ public class BattleTests
 	static T Get<T>(string name) where T : Stats
 	{
 		return Engine.AllObjects().Select(go => go.GetComponent<T>()).First(s => s != null && s.name.StartsWith(name));
+	}
+
+	/// <summary>RealGame: the first floor whose room 7, north of the start, holds a monster, walked up to face it.</summary>
+	static Play FacingTheMonster()
+	{
+		for (int seed = 1; ; seed++)
+		{
+			Play p = new Play(seed).ToGauntlet();
+			RoomDataStorage storage = Play.Find<RoomDataStorage>();
+			if ("abcdfghl".IndexOf(((string)Build.Get(storage, "shapesCode"))[12]) < 0 || ((string)Build.Get(storage, "typesCode"))[7] != 'f') continue;
+			// Up through the door into room 7, then to the tile below the monster at (25, 25).
+			return p.Type("up", "up", "up", "up", "up", "up", "wait 0.5", "up", "up", "up", "up", "up", "up", "right", "right", "up");
+		}
+	}
+
+	static void Win(Play p)
+	{
+		foreach (Enemy e in Engine.AllObjects().Select(go => go.GetComponent<Enemy>()).Where(e => e != null))
+		{
+			e.hp = 1;
+			e.sp = 0;
+		}
+		for (int turn = 0; turn < 3 && Shows(p, "ring: main"); turn++) p.Type("select", "select", "select");
+		p.Type("wait 8");
+	}
+
+	[Fact]
+	public void AMonsterOnTheMapFightsItsEncounterAndTheWinReturnsToTheMap()
+	{
+		Play p = FacingTheMonster();
+		PlayerInstanceData d = Play.Find<PlayerInstanceData>();
+		d.consumables.Add(BattleContent.consumables[0]);
+		d.relics.Add(BattleContent.relics[0]);
+		RoomManager room = Engine.AllObjects().Select(go => go.GetComponent<MonsterRoom>()).First(r => r != null && r.ReturnRoomNumber() == 7);
+		MonsterNPC npc = room.GetComponent<MonsterRoom>().monsterNPC;
+		p.Type("select");
+		string s = Status(p);
+		Assert.Contains("room 7, Locked", s);
+		Assert.Contains("battler: Hero HP 30/30 JP 10/10 SP 1 impulse 0 coins 5", s);
+		Assert.Contains("battler: Slime", s);
+		Assert.Contains("battler: Bat", s);
+		Ally hero = Get<Ally>("Hero");
+		Assert.Equal(new[] { "Sword", "Sling" }, new[] { hero.attack0.GetTitle(), hero.attack1.GetTitle() });
+		Assert.Equal((1, 1, 2), (hero.consumables.Count, hero.interruptListeners.Count, hero.atk));
+		Win(p);
+		// The Bat's Last Gasp cost 1 HP and dropped 5 coins; the potion was not used.
+		Assert.True(npc == null, "npc");
+		Assert.True(Play.Find<BattleManager>() == null, "bm");
+		Assert.True(room.doorsOpen, "doors");
+		Assert.Contains(Engine.AllObjects(), go => (go.GetComponent<SmallChest>() != null || go.GetComponent<Pickup>() != null) && go.transform.position == new Vector3(345, -95, 0));
+		Assert.Equal((29, 10, 1), (d.hp, d.coins, d.consumables.Count));
+		Assert.Contains("room 7, Mobile", Status(p));
+		Assert.True(GameObject.FindGameObjectWithTag("MapCamera").camera.enabled);
+	}
+
+	[Fact]
+	public void BeatingTheBossLoadsYouWin()
+	{
+		Play p = new Play(1).ToGauntlet();
+		MonsterNPC boss = Engine.AllObjects().Select(go => go.GetComponent<BossRoom>()).First(r => r != null).monsterNPC;
+		// As the player's Select on a faced monster does.
+		boss.OnInteract(Play.Find<DumbWalkingCode>());
+		p.Type("wait 4");
+		Assert.Contains("battler: Ogre HP 24/24", Status(p));
+		Assert.Contains("song: BossBattle", Status(p));
+		Win(p);
+		Assert.Equal("You Win", p.host.Scene);
+		p.NoErrors();
 	}
 
 	[Fact]
