@@ -46,7 +46,12 @@ public class MapTests
 	{
 		Play p = new Play(1, mode).ToGauntlet();
 		Assert.Equal(scene, p.host.Scene);
-		Assert.Equal(mode == GauntletStarter.GameMode.RealGame, Play.Find<DumbWalkingCode>() != null);
+		bool realGame = mode == GauntletStarter.GameMode.RealGame;
+		Assert.Equal(realGame, Play.Find<DumbWalkingCode>() != null);
+		Assert.Equal(!realGame, Play.Find<RegionBattleData>().testMode);
+		// The overworld plays the region's song; the battle test fights the test encounter.
+		if (realGame) Assert.Contains("song: Forest", p.host.Status());
+		else Assert.Equal(new[] { "Bat(Clone)", "Slime(Clone)" }, Engine.AllObjects().Where(go => go.GetComponent<Enemy>() != null).Select(go => go.name).OrderBy(n => n));
 	}
 
 	[Fact]
