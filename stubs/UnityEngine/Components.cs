@@ -6,18 +6,16 @@ namespace UnityEngine
 	public class Texture : Object
 	{
 		[SerializeField] int pixelWidth;
-		[SerializeField] int pixelHeight;
 		public Texture() { }
-		public Texture(int width, int height) { pixelWidth = width; pixelHeight = height; }
+		public Texture(int width) { pixelWidth = width; }
 		public int width { get { return pixelWidth; } }
-		public int height { get { return pixelHeight; } }
 	}
 
 	public class Material : Object
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset = Vector2.zero;
+		public Vector2 mainTextureOffset = new Vector2(0, 0);
 		public Vector2 mainTextureScale = new Vector2(1, 1);
 		public Material() { name = "Material"; }
 		public Material(Material source)
@@ -55,8 +53,8 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
+
 
 	public class AudioClip : Object
 	{
@@ -68,7 +66,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
 		bool playing;
 		/// <summary>Every clip this source has played, newest last, for the host's read-out.</summary>
 		public readonly List<string> played = new List<string>();

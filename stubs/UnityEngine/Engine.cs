@@ -85,7 +85,6 @@ namespace UnityEngine
 		{
 			invokes.Add(new Scheduled { due = Time.time + delay, order = order++, target = target, method = method });
 		}
-		internal static void CancelInvokes(MonoBehaviour target) { invokes.RemoveAll(s => s.target == (object)target); }
 
 		internal static void ScheduleDestroy(Object victim, float delay)
 		{

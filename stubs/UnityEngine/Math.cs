@@ -7,10 +7,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
@@ -44,7 +40,6 @@ namespace UnityEngine
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
 		{
 			Vector3 d = target - current;
@@ -112,7 +107,6 @@ namespace UnityEngine
 		{
 			return Axis(new Vector3(0, 1, 0), y) * Axis(new Vector3(1, 0, 0), x) * Axis(new Vector3(0, 0, 1), z);
 		}
-		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 		static Quaternion Axis(Vector3 axis, float degrees)
 		{
 			float h = degrees * Mathf.Deg2Rad / 2f;
@@ -125,7 +119,6 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
@@ -150,25 +143,19 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
-		public const float Infinity = float.PositiveInfinity;
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
+		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			if (Math.Abs(target - current) <= maxDelta) return target;

@@ -210,7 +210,6 @@ namespace UnityEngine
 		internal bool started;
 
 		public void Invoke(string methodName, float time) { Engine.ScheduleInvoke(this, methodName, time); }
-		public void CancelInvoke() { Engine.CancelInvokes(this); }
 	}
 
 	public sealed class Transform : Component, IEnumerable
@@ -243,8 +242,6 @@ namespace UnityEngine
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
 		public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale
@@ -268,8 +265,7 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
 		}
-		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

@@ -72,8 +72,6 @@ namespace UnityEngine
 		/// <summary>Where a logged line goes; standard output unless the host collects it.</summary>
 		public static Action<string> output = Console.WriteLine;
 		public static void Log(object message) { output(message == null ? "Null" : message.ToString()); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 }

@@ -89,7 +89,7 @@ public class MapTests
 	{
 		string[] sides = { "North", "West", "South", "East" };
 		int[] step = { -5, -1, 5, 1 };
-		Vector2[] edge = { new Vector2(0, 60), new Vector2(-80, 0), new Vector2(0, -60), new Vector2(80, 0) };
+		Vector3[] edge = { new Vector3(0, 60), new Vector3(-80, 0), new Vector3(0, -60), new Vector3(80, 0) };
 		for (int seed = 1; seed <= 210; seed++)
 		{
 			new Play(seed).Type("wait 0.5", "select", "wait 3", "select", "wait 1.1");
@@ -115,7 +115,7 @@ public class MapTests
 					if (exit) Assert.True(onBoard && shapes[y] != 'q' && (new[] { South, East, North, West })[i].IndexOf(shapes[y]) >= 0, "seed " + seed + " room " + x + " " + sides[i]);
 					if (exit) next.Add(y);
 					string piece = exit ? (boss == x || boss == y ? "BossPath" : "Door") : "Wall";
-					Assert.Contains(sides[i] + piece + "(Clone)" + Key(new Vector2(160 * (x % 5), -120 * (x / 5)) + edge[i]), pieces);
+					Assert.Contains(sides[i] + piece + "(Clone)" + Key(new Vector3(160 * (x % 5), -120 * (x / 5)) + edge[i]), pieces);
 				}
 				if (links.ContainsKey(x)) next.Add(links[x]);
 				foreach (int y in next) if (reached.Add(y)) queue.Enqueue(y);
