@@ -303,6 +303,24 @@ public static class MapContent
 		GameObject cam = GameObject.FindGameObjectWithTag("MapCamera");
 		s.AppendFormat(CultureInfo.InvariantCulture, "map: player ({0:0.#}, {1:0.#}) room {2}, {3}, camera ({4:0.#}, {5:0.#})", p.x, p.y,
 			room == null ? "-" : room.ReturnRoomNumber().ToString(), Build.Get(walker, "state"), cam.transform.position.x, cam.transform.position.y);
+		if (room != null)
+		{
+			// What the screen shows in the room: its kind and the things on it that can be faced.
+			s.Append(", a ").Append(room.GetType().Name).Append(", doors");
+			foreach (CameraTile tile in (System.Collections.Generic.List<CameraTile>)Build.Get(room, "cameraTiles"))
+			{
+				Vector3 d = tile.transform.position - room.transform.position;
+				string side = Mathf.Abs(d.x) > 70 ? (d.x > 0 ? " E" : " W") : (d.y > 0 ? " N" : " S");
+				if (Mathf.Abs(d.x) > 70 ? d.y > 0 : d.x > 0) s.Append(side);
+			}
+			if (!room.AreDoorsOpen()) s.Append(" (shut)");
+			foreach (GameObject go in Engine.AllObjects())
+			{
+				Vector3 d = go.transform.position - room.transform.position;
+				if (go.layer == FacedLayer && go.GetComponent<Collider>() != null && Mathf.Abs(d.x) < 80 && Mathf.Abs(d.y) < 60)
+					s.AppendFormat(CultureInfo.InvariantCulture, ", {0} at ({1:0.#}, {2:0.#})", go.tag, go.transform.position.x, go.transform.position.y);
+			}
+		}
 		MapMenuGUI menu = cam.GetComponent<MapMenuGUI>();
 		if (Build.Get(menu, "state").ToString() == "Active") s.Append(", menu open: ").Append(Build.Get(menu, "submenu"));
 		ThrowawayGUI picker = cam.GetComponentsInChildren<ThrowawayGUI>()[0];
