@@ -215,7 +215,7 @@ public static class BattleContent
 		return a;
 	}
 
-	static GameObject Item<T>(string name, string description) where T : Items
+	public static GameObject Item<T>(string name, string description) where T : Items
 	{
 		GameObject go = Build.Obj(name);
 		T item = (T)go.AddComponent(typeof(T));

@@ -36,7 +36,6 @@ public class GameHost
 
 	public bool Quit { get { return Application.quitRequested; } }
 	public string Scene { get { return Levels[Application.loadedLevel]; } }
-	public IList<string> Log { get { return log; } }
 
 	void BuildLevel(int level)
 	{

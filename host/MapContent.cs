@@ -130,7 +130,7 @@ public static class MapContent
 		Build.Box(go, size.x, size.y, 10);
 	}
 
-	static GameObject Room<T>(string name) where T : RoomManager, new()
+	public static GameObject Room<T>(string name) where T : RoomManager, new()
 	{
 		GameObject room = Build.Obj(name);
 		T manager = Build.Add<T>(room);

@@ -13,7 +13,7 @@ using UnityEngine;
 public static class RoomContents
 {
 	public static GameObject hpPickup, jpPickup, coinPickup, smallChest, weaponStand, relicStand, boosterStand;
-	public static GameObject booster, wishingWell, fairyFountain, randomPickup;
+	public static GameObject booster;
 	public static GameObject shopRoom, armoryRoom, freebieRoom, bonusRoom;
 
 	public const int HpPickup = 10, JpPickup = 5, CoinPickup = 5;
@@ -30,19 +30,15 @@ public static class RoomContents
 		smallChest = Build.Prefab(ChestAt(null, 0, 0));
 		weaponStand = Build.Prefab(WeaponStandAt(null, 0, 0).gameObject);
 		relicStand = Build.Prefab(RelicStandAt(null, 0, 0));
-		booster = Build.Obj("Booster");
-		Booster b = Item<Booster>(booster, "Vigor Seed", "Max HP +5, Attack +1");
+		booster = BattleContent.Item<Booster>("Vigor Seed", "Max HP +5, Attack +1");
+		Booster b = booster.GetComponent<Booster>();
 		b.stat1 = Booster.Stat.MaxHP;
 		b.magnitude1 = 5;
 		b.stat2 = Booster.Stat.Attack;
 		b.magnitude2 = 1;
-		Build.Prefab(booster);
 		boosterStand = Build.Prefab(BoosterStandAt(null, 0, 0));
-		wishingWell = Build.Prefab(WellAt(null, 0, 0));
-		fairyFountain = Build.Prefab(FountainAt(null, 0, 0));
-		randomPickup = Build.Prefab(RandomPickupAt(null, 0, 0));
 
-		ShopRoom shop = Room<ShopRoom>("ShopRoom");
+		ShopRoom shop = MapContent.Room<ShopRoom>("ShopRoom").GetComponent<ShopRoom>();
 		Transform r = shop.transform;
 		shop.pickupCost = PickupCost;
 		shop.smallChestCost = ChestCost;
@@ -61,7 +57,7 @@ public static class RoomContents
 		shop.weaponStandObject = weaponStand;
 		shopRoom = Build.Prefab(shop.gameObject);
 
-		ArmoryRoom armory = Room<ArmoryRoom>("ArmoryRoom");
+		ArmoryRoom armory = MapContent.Room<ArmoryRoom>("ArmoryRoom").GetComponent<ArmoryRoom>();
 		armory.weaponStand1 = WeaponStandAt(armory.transform, -15, -25);
 		armory.weaponStand2 = WeaponStandAt(armory.transform, 15, -25);
 		armory.weaponStand1.partOfArmoryRoom = armory.weaponStand2.partOfArmoryRoom = true;
@@ -69,13 +65,13 @@ public static class RoomContents
 
 		// The freebie room hands out a weapon and a relic; the bonus room (no class of its own, so a
 		// FreebieRoom too) a booster, a wishing well and a fairy fountain. Each rolls a chest or a pickup.
-		Transform freebie = Room<FreebieRoom>("FreebieRoom").transform;
+		Transform freebie = MapContent.Room<FreebieRoom>("FreebieRoom").transform;
 		RandomPickupAt(freebie, -35, -25);
 		WeaponStandAt(freebie, 15, -25);
 		RelicStandAt(freebie, 35, -25);
 		freebieRoom = Build.Prefab(freebie.gameObject);
 
-		Transform bonus = Room<FreebieRoom>("BonusRoom").transform;
+		Transform bonus = MapContent.Room<FreebieRoom>("BonusRoom").transform;
 		RandomPickupAt(bonus, -35, -25);
 		BoosterStandAt(bonus, -15, -25);
 		WellAt(bonus, 15, -25);
@@ -117,20 +113,6 @@ public static class RoomContents
 	public static T Make<T>(params object[] args)
 	{
 		return (T)Activator.CreateInstance(typeof(T), BindingFlags.Instance | BindingFlags.NonPublic, null, args, null);
-	}
-
-	static T Item<T>(GameObject go, string itemName, string description) where T : Items, new()
-	{
-		T item = Build.Add<T>(go);
-		item.icon = Build.Mat(go.name + "Icon");
-		item.itemName = itemName;
-		item.itemDescription = description;
-		return item;
-	}
-
-	static T Room<T>(string name) where T : RoomManager, new()
-	{
-		return Build.Add<T>(Build.Obj(name));
 	}
 
 	/// <summary>Something the player faces and uses: layer 13, its tag, a tile-sized box, a blank sprite.</summary>

@@ -1,7 +1,6 @@
 // Stand-in for Unity's engine: Object, GameObject, Component and Transform, the object model the
 // game's scripts rely on (a destroyed object compares equal to null, Instantiate clones a hierarchy).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -78,7 +77,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -212,7 +210,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Engine.ScheduleInvoke(this, methodName, time); }
 	}
 
-	public sealed class Transform : Component, IEnumerable
+	public sealed class Transform : Component
 	{
 		internal Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -242,7 +240,6 @@ namespace UnityEngine
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
 		public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale
 		{
