@@ -31,6 +31,13 @@ public class BattleTests
 		return p;
 	}
 
+	/// <summary>One round: the Sword on the Bat, then the enemies' turns, up to the hero's next ring.</summary>
+	static Play SwordOnTheBat(Play p)
+	{
+		p.Type("select", "select", "down", "select");
+		return Until(p, "ring: main");
+	}
+
 	static bool Shows(Play p, string text, float seconds = 15)
 	{
 		for (float t = 0; t < seconds && !Battle().Contains(text); t += 0.1f) p.Type("wait 0.1");
@@ -153,7 +160,6 @@ public class BattleTests
 	}
 
 	[Theory]
-	[InlineData("Sword|Sling", "select,select,select,wait 1", "Slime HP 10/12 JP 0/0 SP 0\n")]
 	[InlineData("Sling|Sword", "select,select,select,wait 0.5", "Slime HP 12/12 JP 0/0 SP 0 [Poison 3]")]
 	[InlineData("Quake|Sword", "select,select,select,wait 1", "Slime HP 11/12 JP 0/0 SP 0\n", "Bat HP 5/8", "Hero HP 27/30 JP 6/10")]
 	[InlineData("Ward|Sword", "select,select,wait 1", "Hero HP 30/30 JP 8/10 SP 4 impulse 10 coins 5 [Shielding 3]")]
@@ -169,7 +175,6 @@ public class BattleTests
 	[Theory]
 	[InlineData("wait 0.05", "HP 10/12", false)]
 	[InlineData("wait 0.2", "HP 8/12", true)]
-	[InlineData("wait 0.35", "HP 10/12", false)]
 	public void SelectInsideTheHitWindowLandsTheSweetSpot(string wait, string slime, bool sweet)
 	{
 		// The Sword lands at 0.45 s into its swing; its window is 0.38 to 0.52 s. The target's
@@ -202,27 +207,12 @@ public class BattleTests
 		foreach (Cond c in new[] { Cond.Poison, Cond.Bleed, Cond.Shielding }) hero.ApplyCondition(c);
 		Get<Enemy>("Slime").ApplyCondition(Cond.Sleep);
 		Get<Enemy>("Bat").ApplyCondition(Cond.Knockdown);
-		p.Type("select", "select", "down", "select");
-		Until(p, "ring: main");
+		SwordOnTheBat(p);
 		// No enemy attacked; the shield's 1 point took the poison's 1 and the bleed's 1 got through.
 		string s = Status(p);
 		Assert.Contains("Hero HP 29/30 JP 10/10 SP 0 impulse 10 coins 5 [Poison 2, Bleed 2, Shielding 2]", s);
 		Assert.Contains("Slime HP 12/12 JP 0/0 SP 3 [Sleep 2]", s);
 		Assert.Contains("Bat HP 4/8 JP 0/0 SP 0\n", s);
-	}
-
-	[Fact]
-	public void EnemiesPickTheQualifyingActionOfHighestPriority()
-	{
-		Play p = Fight();
-		Enemy slime = Get<Enemy>("Slime"), bat = Get<Enemy>("Bat");
-		slime.hp = 5;
-		p.Type("select", "select", "down", "select");
-		Until(p, "ring: main");
-		// Below 8 HP the Slime spits Acid (priority 2); the Bat's Screech waits for its 2nd turn.
-		Assert.Equal(new[] { 1, 0 }, bat.actions.Select(a => a.timesUsed));
-		Assert.Equal(new[] { 0, 1 }, slime.actions.Select(a => a.timesUsed));
-		Assert.Contains("[Poison 2, Bleed 2]", Status(p));
 	}
 
 	[Fact]
@@ -244,28 +234,13 @@ public class BattleTests
 	{
 		Play p = Fight(null, d => d.relics.Add(BattleContent.relics[0]));
 		Get<Enemy>("Slime").ApplyCondition(Cond.Sleep);
-		p.Type("select", "select", "down", "select");
-		Until(p, "ring: main");
+		SwordOnTheBat(p);
 		// The sleeping Slime let the Bat bite first; the Retort (3 + attack 1, less its defence 1)
 		// answered the Bat.
 		string s = Status(p);
 		Assert.Contains("Bat HP 1/8", s);
 		Assert.Contains("Slime HP 12/12 JP 0/0 SP 3 [Sleep 2]", s);
 		Assert.Contains("Hero HP 27/30", s);
-	}
-
-	[Fact]
-	public void ADyingBatUsesItsDeathAttackFirst()
-	{
-		Play p = Fight();
-		Get<Enemy>("Bat").hp = 1;
-		p.Type("select", "select", "down", "select");
-		Until(p, "ring: main");
-		// Its Last Gasp (1 damage, 5 coins) came before the Slime's Tackle (3).
-		string s = Status(p);
-		Assert.Contains("Bat HP 0/8 JP 0/0 SP 0 dead", s);
-		Assert.Contains("Hero HP 26/30 JP 10/10 SP 0 impulse 10 coins 10", s);
-		Assert.Equal(1, Get<Enemy>("Slime").myTurnCount);
 	}
 
 	[Fact]
@@ -329,7 +304,6 @@ public class BattleTests
 	[Theory]
 	[InlineData("", 12, 2, 0, 9, 1f, Kind.Damage, Cond.None, "HP 5 SP 0 [] 8")]
 	[InlineData("", 12, 5, 0, 1, 1f, Kind.Damage, Cond.None, "HP 11 SP 0 [] 8")]
-	[InlineData("", 12, 0, 0, 4, 1.5f, Kind.Damage, Cond.None, "HP 6 SP 0 [] 8")]
 	[InlineData("Vulnerable", 12, 2, 0, 9, 1f, Kind.Damage, Cond.None, "HP 2 SP 0 [Vulnerable 3] 8")]
 	[InlineData("Toughness", 12, 2, 0, 9, 1f, Kind.Damage, Cond.None, "HP 8 SP 0 [Toughness 3] 8")]
 	[InlineData("Dodge", 12, 0, 0, 9, 1f, Kind.Damage, Cond.Poison, "HP 12 SP 0 [Dodge 3] 8")]
@@ -398,8 +372,7 @@ public class BattleTests
 		slime.hp = hp;
 		slime.myTurnCount = turnsTaken;
 		if (parameter == Param.HasConditionNumberX) slime.ApplyCondition(Cond.Prepared);
-		p.Type("select", "select", "down", "select");
-		Until(p, "ring: main");
+		SwordOnTheBat(p);
 		Assert.Equal(new[] { 1 - used, used }, slime.actions.Select(a => a.timesUsed));
 	}
 

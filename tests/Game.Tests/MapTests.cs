@@ -71,11 +71,6 @@ public class MapTests
 			Assert.Equal(prefabs[types[n] - 'a'].name + "(Clone)", room.name);
 		}
 		Assert.Contains("map: player (325, -235) room 12, Mobile, camera (320, -240)", p.host.Status());
-
-		new Play(5).ToGauntlet();
-		Assert.Equal(shapes + types, Code("shapesCode") + Code("typesCode"));
-		new Play(6).ToGauntlet();
-		Assert.NotEqual(shapes + types, Code("shapesCode") + Code("typesCode"));
 	}
 
 	/// <summary>

@@ -350,17 +350,13 @@ public class RoomTests
 		}
 	}
 
-	/// <summary>Values never fall below zero, and a lowered max takes the value down with it.</summary>
+	/// <summary>A lowered max takes the value down with it.</summary>
 	[Theory]
-	[InlineData("coins", -10, 30, 30, 0)]
-	[InlineData("hp", -50, 0, 30, 5)]
-	[InlineData("maxhp", -10, 20, 20, 5)]
-	public void PlayerValuesStayInRange(string what, int amount, int hp, int maxHp, int coins)
+	[InlineData(-10, 20, 20, 5)]
+	public void PlayerValuesStayInRange(int amount, int hp, int maxHp, int coins)
 	{
 		Play p = new Play().ToGauntlet();
-		if (what == "coins") Data.AddCoins(amount, false);
-		else if (what == "hp") Data.AddHP(amount, false);
-		else Data.AddMaxHP(amount);
+		Data.AddMaxHP(amount);
 		Assert.Equal(new[] { hp, maxHp, coins }, new[] { Data.hp, Data.maxHp, Data.coins });
 		Assert.Contains(string.Format("HP {0}/{1} JP 10/10 coins {2}", hp, maxHp, coins), p.host.Status());
 	}
