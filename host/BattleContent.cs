@@ -24,9 +24,9 @@ public static class BattleContent
 	public static List<GameObject> consumables;
 	/// <summary>The battle rig: a root far from the map with its own camera; its child holds the BattleManager.</summary>
 	public static GameObject battlePrefab, hero, slime, bat, ogre;
-	/// <summary>The sweet-spot screen flash.</summary>
-	public static GameObject flash;
 
+	/// <summary>The sweet-spot screen flash.</summary>
+	static GameObject flash;
 	static GameObject floaty, conditionIcon, slash, burst, arrow;
 	static readonly string[] MainOptions = { "Attack", "Item", "Defend" };
 
@@ -256,9 +256,6 @@ public static class BattleContent
 		Build.Add<Actor>(go).type = BattleEnum.ActorType.Ally;
 		Ally a = Build.Add<Ally>(go);
 		a.isMainCharacter = true;
-		a.maxHp = 30;
-		a.maxJp = 10;
-		a.atk = 1;
 		Battler(a, -12);
 		a.targetingCursorPosition = Build.Obj("Cursor", go.transform, 0, 14);
 		a.impulsePFX = burst;

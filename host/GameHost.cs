@@ -115,7 +115,7 @@ public class GameHost
 		foreach (string e in Engine.errors) s.Append("error: ").Append(e.Split('\n')[0]).Append('\n');
 		Engine.errors.Clear();
 		List<string> texts = VisibleTexts();
-		if (texts.Count > 0) s.Append("text: ").Append(string.Join(" | ", texts)).Append('\n');
+		if (texts.Count > 0) s.Append("text: ").Append(string.Join(" | ", texts)).Append(TitleHighlight()).Append('\n');
 		MapContent.Status(s);
 		BattleContent.Status(s);
 		string song = Song();
@@ -140,6 +140,16 @@ public class GameHost
 			texts.Add(t.text.Replace("\n", " "));
 		}
 		return texts;
+	}
+
+	/// <summary>On the title, the option the highlight flame sits at.</summary>
+	static string TitleHighlight()
+	{
+		MainMenuScreen title = Engine.AllObjects().Select(go => go.GetComponent<MainMenuScreen>()).FirstOrDefault(m => m != null);
+		if (title == null) return "";
+		Vector3 flame = title.highlightPFX.transform.position;
+		bool quit = Vector3.Distance(flame, title.quitGamePFXHere.position) < Vector3.Distance(flame, title.startGamePFXHere.position);
+		return quit ? " (highlight: Quit)" : " (highlight: Start)";
 	}
 
 	static string Song()

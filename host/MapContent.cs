@@ -1,4 +1,5 @@
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -9,8 +10,8 @@ using UnityEngine;
 /// </summary>
 public static class MapContent
 {
-	/// <summary>Walkable tiles (CameraTile, TeleportTile, PushableTile); things faced with Select; jump pads from up to left.</summary>
-	public const int WalkableLayer = 14, FacedLayer = 13, JumpUpLayer = 15, JumpLeftLayer = 18;
+	/// <summary>Walkable tiles (CameraTile, TeleportTile, PushableTile); things faced with Select; the left-facing jump pad (pads are 15-18, up to left).</summary>
+	public const int WalkableLayer = 14, FacedLayer = 13, JumpLeftLayer = 18;
 
 	public static GameObject playerPrefab;
 	public static GameObject emptyRoom, startingRoom, teleportRoom, monsterRoom, bossRoom;
@@ -233,7 +234,6 @@ public static class MapContent
 		GameObject throwawayGo = Build.Obj("ThrowawayGUI", c);
 		ThrowawayGUI throwaway = Build.Add<ThrowawayGUI>(throwawayGo);
 		throwaway.nameDescGui = nameDesc;
-		throwaway.playerData = GameObject.FindGameObjectWithTag("Player_Instance_Data").GetComponent<PlayerInstanceData>();
 		throwaway.emptySpriteMat = emptySprite;
 		throwaway.activePos = Build.Obj("ThrowawayActive", throwawayGo.transform, 0, 10, 4).transform;
 		throwaway.hiddenPos = Build.Obj("ThrowawayHidden", throwawayGo.transform, 0, 200, 4).transform;
@@ -292,7 +292,7 @@ public static class MapContent
 		return page;
 	}
 
-	/// <summary>On the map: the player's tile and room, an open menu or picker, and the stats panel.</summary>
+	/// <summary>On the map: the player's tile, facing and room, an open menu or picker, and the stats panel.</summary>
 	public static void Status(StringBuilder s)
 	{
 		GameObject playerGo = GameObject.FindGameObjectWithTag("Player");
@@ -301,11 +301,12 @@ public static class MapContent
 		Vector3 p = walker.transform.position;
 		RoomManager room = Build.Get(walker, "currentRoom") as RoomManager;
 		GameObject cam = GameObject.FindGameObjectWithTag("MapCamera");
-		s.AppendFormat(CultureInfo.InvariantCulture, "map: player ({0:0.#}, {1:0.#}) room {2}, {3}, camera ({4:0.#}, {5:0.#})", p.x, p.y,
-			room == null ? "-" : room.ReturnRoomNumber().ToString(), Build.Get(walker, "state"), cam.transform.position.x, cam.transform.position.y);
+		s.AppendFormat(CultureInfo.InvariantCulture, "map: player ({0:0.#}, {1:0.#}) room {2}, {3}, facing {4}, camera ({5:0.#}, {6:0.#})", p.x, p.y,
+			room == null ? "-" : room.ReturnRoomNumber().ToString(), Build.Get(walker, "state"), Build.Get(walker, "lastDirection"),
+			cam.transform.position.x, cam.transform.position.y);
 		if (room != null)
 		{
-			// What the screen shows in the room: its kind and the things on it that can be faced.
+			// What the screen shows in the room: its kind, the things on it that can be faced, and the tiles that act when stepped on or pushed.
 			s.Append(", a ").Append(room.GetType().Name).Append(", doors");
 			foreach (CameraTile tile in (System.Collections.Generic.List<CameraTile>)Build.Get(room, "cameraTiles"))
 			{
@@ -317,12 +318,20 @@ public static class MapContent
 			foreach (GameObject go in Engine.AllObjects())
 			{
 				Vector3 d = go.transform.position - room.transform.position;
-				if (go.layer == FacedLayer && go.GetComponent<Collider>() != null && Mathf.Abs(d.x) < 80 && Mathf.Abs(d.y) < 60)
-					s.AppendFormat(CultureInfo.InvariantCulture, ", {0} at ({1:0.#}, {2:0.#})", go.tag, go.transform.position.x, go.transform.position.y);
+				string thing = go.layer == FacedLayer || go.layer == WalkableLayer && go.tag != "CameraTile" ? go.tag
+					: go.layer >= 15 && go.layer <= 18 ? "JumpPad " + (MapEnum.CardinalDirection)(go.layer - 15) : null;
+				if (thing != null && go.GetComponent<Collider>() != null && Mathf.Abs(d.x) < 80 && Mathf.Abs(d.y) < 60)
+					s.AppendFormat(CultureInfo.InvariantCulture, ", {0} at ({1:0.#}, {2:0.#})", thing, go.transform.position.x, go.transform.position.y);
 			}
 		}
 		MapMenuGUI menu = cam.GetComponent<MapMenuGUI>();
-		if (Build.Get(menu, "state").ToString() == "Active") s.Append(", menu open: ").Append(Build.Get(menu, "submenu"));
+		if (Build.Get(menu, "state").ToString() == "Active")
+		{
+			s.Append(", menu open: ").Append(Build.Get(menu, "submenu"));
+			// The Relics page shows icons only: name the ones it shows.
+			if (Build.Get(menu, "submenu").ToString() == "Relics")
+				s.Append(" (").Append(string.Join(", ", menu.relicObjects.Select(o => o.renderer.sharedMaterial).Where(m => m != menu.emptySprite).Select(m => m.name))).Append(')');
+		}
 		ThrowawayGUI picker = cam.GetComponentsInChildren<ThrowawayGUI>()[0];
 		object mode = Build.Get(picker, "mode");
 		if (mode.ToString() != "Hidden") s.Append(", picker open: ").Append(mode).Append(" slot ").Append(Build.Get(picker, "selection"));

@@ -16,18 +16,15 @@ public static class RoomContents
 	public static GameObject booster;
 	public static GameObject shopRoom, armoryRoom, freebieRoom, bonusRoom;
 
-	public const int HpPickup = 10, JpPickup = 5, CoinPickup = 5;
-	public const int PickupCost = 3, ChestCost = 5, BoosterCost = 10, RelicCost = 10, WeaponCost = 10;
-
 	static GameObject sparkle;
 
 	public static void BuildPrefabs()
 	{
 		sparkle = Build.Effect("Sparkle");
-		hpPickup = Build.Prefab(PickupAt(null, "HPPickup", Pickup.StatToChange.HP, HpPickup));
-		jpPickup = Build.Prefab(PickupAt(null, "JPPickup", Pickup.StatToChange.JP, JpPickup));
-		coinPickup = Build.Prefab(PickupAt(null, "CoinPickup", Pickup.StatToChange.Coins, CoinPickup));
-		smallChest = Build.Prefab(ChestAt(null, 0, 0));
+		hpPickup = Build.Prefab(PickupAt("HPPickup", Pickup.StatToChange.HP, 10));
+		jpPickup = Build.Prefab(PickupAt("JPPickup", Pickup.StatToChange.JP, 5));
+		coinPickup = Build.Prefab(PickupAt("CoinPickup", Pickup.StatToChange.Coins, 5));
+		smallChest = Build.Prefab(ChestAt());
 		weaponStand = Build.Prefab(WeaponStandAt(null, 0, 0).gameObject);
 		relicStand = Build.Prefab(RelicStandAt(null, 0, 0));
 		booster = BattleContent.Item<Booster>("Vigor Seed", "Max HP +5, Attack +1");
@@ -40,11 +37,11 @@ public static class RoomContents
 
 		ShopRoom shop = MapContent.Room<ShopRoom>("ShopRoom").GetComponent<ShopRoom>();
 		Transform r = shop.transform;
-		shop.pickupCost = PickupCost;
-		shop.smallChestCost = ChestCost;
-		shop.boosterCost = BoosterCost;
-		shop.relicCost = RelicCost;
-		shop.weaponCost = WeaponCost;
+		shop.pickupCost = 3;
+		shop.smallChestCost = 5;
+		shop.boosterCost = 10;
+		shop.relicCost = 10;
+		shop.weaponCost = 10;
 		shop.pickupsGoHere = Build.Obj("PickupsGoHere", r, -35, -25).transform;
 		shop.smallChestsGoHere = Build.Obj("SmallChestsGoHere", r, -15, -25).transform;
 		shop.bigThingsGoHere = Build.Obj("BigThingsGoHere", r, 15, -25).transform;
@@ -131,9 +128,9 @@ public static class RoomContents
 		return go;
 	}
 
-	static GameObject PickupAt(Transform parent, string name, Pickup.StatToChange stat, int magnitude)
+	static GameObject PickupAt(string name, Pickup.StatToChange stat, int magnitude)
 	{
-		GameObject go = Thing(parent, name, "Pickup", 0, 0);
+		GameObject go = Thing(null, name, "Pickup", 0, 0);
 		Pickup p = Build.Add<Pickup>(go);
 		p.statToAffect = stat;
 		p.magnitude = magnitude;
@@ -141,9 +138,9 @@ public static class RoomContents
 		return go;
 	}
 
-	static GameObject ChestAt(Transform parent, float x, float y)
+	static GameObject ChestAt()
 	{
-		GameObject go = Thing(parent, "SmallChest", "SmallChest", x, y);
+		GameObject go = Thing(null, "SmallChest", "SmallChest", 0, 0);
 		SmallChest chest = Build.Add<SmallChest>(go);
 		chest.sprite = Build.Sprite(go, "closed", "open");
 		chest.openPFX = sparkle;
@@ -206,12 +203,11 @@ public static class RoomContents
 		return go;
 	}
 
-	static GameObject RandomPickupAt(Transform parent, float x, float y)
+	static void RandomPickupAt(Transform parent, float x, float y)
 	{
 		RandomPickup random = Build.Add<RandomPickup>(Build.Obj("RandomPickup", parent, x, y));
 		random.percentChanceForSmallChest = 50;
 		random.smallChestObject = smallChest;
-		return random.gameObject;
 	}
 
 	static ShopSign Sign(Transform room, float x)

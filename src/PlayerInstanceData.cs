@@ -43,17 +43,17 @@ public class PlayerInstanceData : MonoBehaviour {
 	MapMenuGUI filledMenu; // The menu already filled and enabled; a new overworld brings a new one.
 
 	public void AddCoins (int amount, bool popup) {
-		coins = Mathf.Max(0, coins + amount);
+		coins += amount;
 		UpdateMapGuis(popup);
 	}
 
 	public void AddHP (int amount, bool popup) {
-		hp = Mathf.Clamp(hp + amount, 0, maxHp);
+		hp = Mathf.Min(hp + amount, maxHp);
 		UpdateMapGuis(popup);
 	}
 
 	public void AddJP (int amount, bool popup) {
-		jp = Mathf.Clamp(jp + amount, 0, maxJp);
+		jp = Mathf.Min(jp + amount, maxJp);
 		UpdateMapGuis(popup);
 	}
 
@@ -104,10 +104,6 @@ public class PlayerInstanceData : MonoBehaviour {
 		}
 		pendingWeapon = newWeapon;
 		ThrowawayGUI throwaway = FindThrowawayGui();
-		if (throwaway == null) {
-			ThrowawayWeaponNumber(maxWeapons, false);
-			return;
-		}
 		List<Weapon> carried = new List<Weapon>();
 		foreach (GameObject w in weapons) {
 			carried.Add(w.GetComponent<Weapon>());
@@ -125,12 +121,7 @@ public class PlayerInstanceData : MonoBehaviour {
 			return;
 		}
 		pendingConsumable = newConsumable;
-		ThrowawayGUI throwaway = FindThrowawayGui();
-		if (throwaway == null) {
-			ThrowawayItemNumber(maxConsumables, false);
-			return;
-		}
-		throwaway.ShowItemMode(consumables, newConsumable);
+		FindThrowawayGui().ShowItemMode(consumables, newConsumable);
 	}
 
 	public void HandleNewRelic (GameObject newRelic, RelicStand stand) {
@@ -154,10 +145,7 @@ public class PlayerInstanceData : MonoBehaviour {
 	/// the new one. announce names the new weapon in the banner when it is kept.
 	/// </summary>
 	public void ThrowawayWeaponNumber (int index, bool announce) {
-		if (pendingWeapon == null) {
-			return;
-		}
-		if (index >= 0 && index < maxWeapons && index < weapons.Count) {
+		if (index < maxWeapons) {
 			weapons[index] = pendingWeapon;
 			if (announce) {
 				Announce(pendingWeapon.GetComponent<Weapon>());
@@ -173,10 +161,7 @@ public class PlayerInstanceData : MonoBehaviour {
 	/// away the new one.
 	/// </summary>
 	public void ThrowawayItemNumber (int index, bool announce) {
-		if (pendingConsumable == null) {
-			return;
-		}
-		if (index >= 0 && index < maxConsumables && index < consumables.Count) {
+		if (index < maxConsumables) {
 			consumables[index] = pendingConsumable;
 			if (announce) {
 				Announce(pendingConsumable.GetComponent<Consumable>());
@@ -235,7 +220,7 @@ public class PlayerInstanceData : MonoBehaviour {
 		impulse = newImpulse;
 		atk = newAtk;
 		def = newDef;
-		consumables = new List<GameObject>(newConsumables);
+		consumables = newConsumables;
 		UpdateMapGuis(false);
 	}
 
@@ -248,45 +233,37 @@ public class PlayerInstanceData : MonoBehaviour {
 		if (mapCamera == null) {
 			return;
 		}
-		MapStatsGUI statsGui = mapCamera.GetComponent<MapStatsGUI>();
-		if (statsGui != null) {
-			statsGui.UpdateStats(hp, maxHp, jp, maxJp, coins);
-		}
+		mapCamera.GetComponent<MapStatsGUI>().UpdateStats(hp, maxHp, jp, maxJp, coins);
 		MapMenuGUI menuGui = mapCamera.GetComponent<MapMenuGUI>();
-		if (menuGui != null) {
-			menuGui.NewCharacter(characterFaceIcon, characterName);
-			menuGui.NewStatText(atk, def, prep, speed);
-			for (int i = 0; i < maxWeapons; i++) {
-				if (i < weapons.Count) {
-					Weapon w = weapons[i].GetComponent<Weapon>();
-					menuGui.NewWeapon(i + 1, w.icon, w.itemName, w.itemDescription);
-				} else {
-					menuGui.NullWeapon(i + 1);
-				}
+		menuGui.NewCharacter(characterFaceIcon, characterName);
+		menuGui.NewStatText(atk, def, prep, speed);
+		for (int i = 0; i < maxWeapons; i++) {
+			if (i < weapons.Count) {
+				Weapon w = weapons[i].GetComponent<Weapon>();
+				menuGui.NewWeapon(i + 1, w.icon, w.itemName, w.itemDescription);
+			} else {
+				menuGui.NullWeapon(i + 1);
 			}
-			for (int i = 0; i < maxConsumables; i++) {
-				if (i < consumables.Count) {
-					Consumable c = consumables[i].GetComponent<Consumable>();
-					menuGui.NewItem(i + 1, c.icon, c.itemName, c.itemDescription);
-				} else {
-					menuGui.NullItem(i + 1);
-				}
+		}
+		for (int i = 0; i < maxConsumables; i++) {
+			if (i < consumables.Count) {
+				Consumable c = consumables[i].GetComponent<Consumable>();
+				menuGui.NewItem(i + 1, c.icon, c.itemName, c.itemDescription);
+			} else {
+				menuGui.NullItem(i + 1);
 			}
-			Relic[] carriedRelics = new Relic[relics.Count];
-			for (int i = 0; i < relics.Count; i++) {
-				carriedRelics[i] = relics[i].GetComponent<Relic>();
-			}
-			menuGui.ReformRelics(carriedRelics);
-			if (menuGui != filledMenu) {
-				filledMenu = menuGui;
-				menuGui.EnableMenuGui();
-			}
+		}
+		Relic[] carriedRelics = new Relic[relics.Count];
+		for (int i = 0; i < relics.Count; i++) {
+			carriedRelics[i] = relics[i].GetComponent<Relic>();
+		}
+		menuGui.ReformRelics(carriedRelics);
+		if (menuGui != filledMenu) {
+			filledMenu = menuGui;
+			menuGui.EnableMenuGui();
 		}
 		if (popup) {
-			GameObject player = GameObject.FindGameObjectWithTag("Player");
-			if (player != null) {
-				player.GetComponent<DumbWalkingCode>().AutoPopupGUI();
-			}
+			GameObject.FindGameObjectWithTag("Player").GetComponent<DumbWalkingCode>().AutoPopupGUI();
 		}
 	}
 
@@ -295,19 +272,16 @@ public class PlayerInstanceData : MonoBehaviour {
 	/// </summary>
 	ThrowawayGUI FindThrowawayGui () {
 		ThrowawayGUI[] found = FindObjectsOfType(typeof(ThrowawayGUI)) as ThrowawayGUI[];
-		if (found == null || found.Length == 0) {
-			return null;
-		}
 		found[0].playerData = this;
 		return found[0];
 	}
 
 	/// <summary>
-	/// Names a newly got thing on the overworld's banner, if there is one.
+	/// Names a newly got thing on the overworld's banner.
 	/// </summary>
 	void Announce (Items item) {
 		AnnouncementGUI[] found = FindObjectsOfType(typeof(AnnouncementGUI)) as AnnouncementGUI[];
-		if (item != null && found != null && found.Length > 0) {
+		if (item != null) {
 			found[0].SlideInNewAnnouncement(newTopText: item.itemName, newBottomText: item.itemDescription);
 		}
 	}

@@ -75,7 +75,7 @@ public class RegionLayoutGenerator : MapEnum
 
                 // Repeats and room 12 are dropped, so fewer blanks than the rolled count can
                 // result. Blanking both 13 and 17 would leave room 12 without a door.
-                if(!blankRooms.Contains(possibleBlankRoom) && possibleBlankRoom != 12 && !((possibleBlankRoom == 13 || possibleBlankRoom == 17) && blankRooms.Contains(30 - possibleBlankRoom))) //Color Rooms cannot be blank, and will mess with some parts of the logic below if they are, so we want this to happen.
+                if(!blankRooms.Contains(possibleBlankRoom) && possibleBlankRoom != 12 && !(possibleBlankRoom == 13 && blankRooms.Contains(17)) && !(possibleBlankRoom == 17 && blankRooms.Contains(13))) //Color Rooms cannot be blank, and will mess with some parts of the logic below if they are, so we want this to happen.
                 {
                     blankRooms.Add(possibleBlankRoom);
                 }

@@ -70,7 +70,7 @@ public class MapTests
 			At(160 * (n % 5), -120 * (n / 5), room.transform.position);
 			Assert.Equal(prefabs[types[n] - 'a'].name + "(Clone)", room.name);
 		}
-		Assert.Contains("map: player (325, -235) room 12, Mobile, camera (320, -240)", p.host.Status());
+		Assert.Contains("map: player (325, -235) room 12, Mobile, facing Down, camera (320, -240)", p.host.Status());
 	}
 
 	/// <summary>
