@@ -37,7 +37,7 @@ public static class Content
 		RoomContents.Databases(database);
 
 		GameObject jukebox = Kept("JukeboxManager", "Jukebox_Manager");
-		global::Build.Audio(jukebox).loop = true;
+		global::Build.Audio(jukebox);
 		global::Build.Add<JukeboxManager>(jukebox).songs = new[] { global::Build.Clip("Forest"), global::Build.Clip("BossBattle") };
 	}
 

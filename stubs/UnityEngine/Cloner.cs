@@ -15,7 +15,8 @@ namespace UnityEngine
 		{
 			GameObject source = original as GameObject;
 			if (source == null && original is Component) source = ((Component)original).gameObject;
-			if (source == null) return CloneAsset(original);
+			// Every caller hands over a GameObject or a Component; a null or destroyed one cannot be cloned.
+			if (source == null) throw new NullReferenceException();
 			Cloner cloner = new Cloner();
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject clone = cloner.CloneObject(source, pairs);
@@ -28,14 +29,6 @@ namespace UnityEngine
 			}
 			foreach (KeyValuePair<Component, Component> pair in pairs) Engine.Added(pair.Value);
 			return (Object)cloner.map[original];
-		}
-
-		static Object CloneAsset(Object original)
-		{
-			Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-			new Cloner().CopyFields(original, copy, original.GetType(), typeof(object));
-			copy.name = original.name + "(Clone)";
-			return copy;
 		}
 
 		GameObject CloneObject(GameObject source, List<KeyValuePair<Component, Component>> pairs)

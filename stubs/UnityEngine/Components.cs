@@ -1,12 +1,10 @@
 // Stand-in for Unity's engine: the built-in components and assets, plain holders of their state.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Texture : Object
 	{
 		[SerializeField] int pixelWidth;
-		public Texture() { }
 		public Texture(int width) { pixelWidth = width; }
 		public int width { get { return pixelWidth; } }
 	}
@@ -58,21 +56,16 @@ namespace UnityEngine
 
 	public class AudioClip : Object
 	{
-		public AudioClip() { }
 		public AudioClip(string name) { this.name = name; }
 	}
 
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop;
 		bool playing;
-		/// <summary>Every clip this source has played, newest last, for the host's read-out.</summary>
-		public readonly List<string> played = new List<string>();
 		public bool isPlaying { get { return playing; } }
-		public void Play() { playing = clip != null; if (clip != null) played.Add(clip.name); }
-		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip oneShot) { if (oneShot != null) played.Add(oneShot.name); }
+		public void Play() { playing = clip != null; }
+		public void PlayOneShot(AudioClip oneShot) { }
 	}
 
 	public class Camera : Behaviour { }
@@ -80,22 +73,16 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public float startLifetime = 1f;
-		public bool playOnAwake = true;
-		bool stopped;
-		public bool isPlaying { get { return playOnAwake ? !stopped : false; } }
-		public void Play() { playOnAwake = true; stopped = false; }
-		public void Stop() { stopped = true; }
+		bool playing = true;
+		public bool isPlaying { get { return playing; } }
+		public void Play() { playing = true; }
+		public void Stop() { playing = false; }
 	}
 
-	public class Collider : Component
-	{
-		[SerializeField] bool isEnabled = true;
-		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
-	}
+	public class Collider : Component { }
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
 	}
 }

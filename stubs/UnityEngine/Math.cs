@@ -7,9 +7,7 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
 	}
 
 	public struct Vector3
@@ -47,7 +45,6 @@ namespace UnityEngine
 			if (m <= maxDistanceDelta || m == 0f) return target;
 			return current + d / m * maxDistanceDelta;
 		}
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Vector4
@@ -67,8 +64,6 @@ namespace UnityEngine
 			if (m <= maxDistanceDelta || m == 0f) return target;
 			return current + d / m * maxDistanceDelta;
 		}
-		public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0); }
-		public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
 	}
 
 	public struct Quaternion
@@ -136,7 +131,6 @@ namespace UnityEngine
 		}
 		public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
 		public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
-		public override string ToString() { return string.Format("RGBA({0:F2}, {1:F2}, {2:F2}, {3:F2})", r, g, b, a); }
 	}
 
 	public static class Mathf

@@ -86,7 +86,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return ownTransform; } }
-		public GameObject gameObject { get { return this; } }
 
 		internal void Attach(Component c)
 		{
@@ -177,17 +176,13 @@ namespace UnityEngine
 		public GameObject gameObject { get { return owner; } }
 		public Transform transform { get { return owner.transform; } }
 		public override string name { get { return owner.name; } set { owner.name = value; } }
-		public string tag { get { return owner.tag; } set { owner.tag = value; } }
+		public string tag { get { return owner.tag; } }
 
 		public T GetComponent<T>() where T : class { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponentsInChildren<T>() where T : class { return owner.GetComponentsInChildren<T>(); }
-		public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
 
 		public Renderer renderer { get { return owner.renderer; } }
 		public AudioSource audio { get { return owner.audio; } }
-		public Camera camera { get { return owner.camera; } }
-		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
 
 		internal override void DestroyNow()
 		{

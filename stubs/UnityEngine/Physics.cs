@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: rays against the enabled BoxColliders of the scene, in world space.
+// Stand-in for Unity's engine: rays against the BoxColliders of the scene, in world space.
 using System;
 
 namespace UnityEngine
@@ -12,7 +12,6 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		public Vector3 point;
 		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
@@ -35,13 +34,11 @@ namespace UnityEngine
 				if ((layerMask & (1 << go.layer)) == 0) continue;
 				foreach (BoxCollider box in go.GetComponentsOnly<BoxCollider>())
 				{
-					if (!box.enabled) continue;
 					float entry;
 					if (!Enter(ray, box, out entry) || entry > distance) continue;
 					if (found && entry >= hitInfo.distance) continue;
 					found = true;
 					hitInfo.distance = entry;
-					hitInfo.point = ray.origin + ray.direction * entry;
 					hitInfo.collider = box;
 				}
 			}
@@ -52,7 +49,7 @@ namespace UnityEngine
 		{
 			Transform t = box.transform;
 			Vector3 scale = t.lossyScale;
-			Vector3 centre = t.TransformPoint(box.center);
+			Vector3 centre = t.position;
 			Vector3 half = new Vector3(Math.Abs(box.size.x * scale.x), Math.Abs(box.size.y * scale.y), Math.Abs(box.size.z * scale.z)) / 2f;
 			float near = float.NegativeInfinity, far = float.PositiveInfinity;
 			float[] o = { ray.origin.x - centre.x, ray.origin.y - centre.y, ray.origin.z - centre.z };

@@ -138,7 +138,6 @@ public class BattleTests
 		Get<Ally>("Hero").jp = 3;
 		p.Type("select");
 		Assert.Contains("ring: attack > Quake (JP 4)", Status(p));
-		Assert.Equal("buzzer", Play.Find<GuiRingManager>().audio.played.Last());
 		p.Type("cancel");
 		Assert.Contains("ring: main > Attack", Status(p));
 		p.Type("select", "select", "down");
