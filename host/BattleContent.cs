@@ -25,9 +25,8 @@ public static class BattleContent
 	/// <summary>The battle rig: a root far from the map with its own camera; its child holds the BattleManager.</summary>
 	public static GameObject battlePrefab, hero, slime, bat, ogre;
 
-	/// <summary>The sweet-spot screen flash.</summary>
-	static GameObject flash;
-	static GameObject floaty, conditionIcon, slash, burst, arrow;
+	/// <summary>The sweet-spot screen flash, and the other effects the attacks spawn.</summary>
+	static GameObject flash, floaty, conditionIcon, slash, burst, arrow;
 	static readonly string[] MainOptions = { "Attack", "Item", "Defend" };
 
 	public static void BuildPrefabs()

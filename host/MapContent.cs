@@ -327,9 +327,10 @@ public static class MapContent
 		MapMenuGUI menu = cam.GetComponent<MapMenuGUI>();
 		if (Build.Get(menu, "state").ToString() == "Active")
 		{
-			s.Append(", menu open: ").Append(Build.Get(menu, "submenu"));
+			object page = Build.Get(menu, "submenu");
+			s.Append(", menu open: ").Append(page);
 			// The Relics page shows icons only: name the ones it shows.
-			if (Build.Get(menu, "submenu").ToString() == "Relics")
+			if (page.ToString() == "Relics")
 				s.Append(" (").Append(string.Join(", ", menu.relicObjects.Select(o => o.renderer.sharedMaterial).Where(m => m != menu.emptySprite).Select(m => m.name))).Append(')');
 		}
 		ThrowawayGUI picker = cam.GetComponentsInChildren<ThrowawayGUI>()[0];

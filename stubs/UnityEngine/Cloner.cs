@@ -15,8 +15,6 @@ namespace UnityEngine
 		{
 			GameObject source = original as GameObject;
 			if (source == null && original is Component) source = ((Component)original).gameObject;
-			// Every caller hands over a GameObject or a Component; a null or destroyed one cannot be cloned.
-			if (source == null) throw new NullReferenceException();
 			Cloner cloner = new Cloner();
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
 			GameObject clone = cloner.CloneObject(source, pairs);

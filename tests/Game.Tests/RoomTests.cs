@@ -351,13 +351,12 @@ public class RoomTests
 	}
 
 	/// <summary>A lowered max takes the value down with it.</summary>
-	[Theory]
-	[InlineData(-10, 20, 20, 5)]
-	public void PlayerValuesStayInRange(int amount, int hp, int maxHp, int coins)
+	[Fact]
+	public void PlayerValuesStayInRange()
 	{
 		Play p = new Play().ToGauntlet();
-		Data.AddMaxHP(amount);
-		Assert.Equal(new[] { hp, maxHp, coins }, new[] { Data.hp, Data.maxHp, Data.coins });
-		Assert.Contains(string.Format("HP {0}/{1} JP 10/10 coins {2}", hp, maxHp, coins), p.host.Status());
+		Data.AddMaxHP(-10);
+		Assert.Equal(new[] { 20, 20, 5 }, new[] { Data.hp, Data.maxHp, Data.coins });
+		Assert.Contains("HP 20/20 JP 10/10 coins 5", p.host.Status());
 	}
 }
