@@ -53,9 +53,8 @@ public class AllyInterruptListener : BattleEnum
 				return false;
 								
 			case InterruptType.GainedCondition:
-				// Compares condition values by their enum order, so any condition at or past the
-				// parameter counts.
-				if (newCondition >= (Condition)interruptParameter)
+				// Only the condition the parameter names counts.
+				if (newCondition == (Condition)interruptParameter)
 				{
 					usedOnce = true;
 					return true;

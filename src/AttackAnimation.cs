@@ -312,9 +312,8 @@ public class AttackAnimation : BattleEnum
  
     public virtual bool DidIHitSweetSpot()
     {
-        // With hit2Time 0 the second window sits around zero, so early presses inside it can count
-        // as a sweet spot on one-hit attacks.
-        if (timeIntoAnimation >= sweetSpotWindow1.x && timeIntoAnimation <= sweetSpotWindow1.y || timeIntoAnimation >= sweetSpotWindow2.x && timeIntoAnimation <= sweetSpotWindow2.y)
+        // The second window counts only for two-hit attacks (hit2Time above 0).
+        if (timeIntoAnimation >= sweetSpotWindow1.x && timeIntoAnimation <= sweetSpotWindow1.y || hit2Time > 0 && timeIntoAnimation >= sweetSpotWindow2.x && timeIntoAnimation <= sweetSpotWindow2.y)
         {
             return true;
         }
@@ -491,9 +490,11 @@ public class AttackAnimation : BattleEnum
 			break;
 		}
 		
-		// This runs after the switch, so the z of -11 set for projectiles and independent effects
-		// is always replaced by -10.
-		finalPosition.z = -10;	//By default, attacks go forward in front of the target.
+		// Projectiles and independent effects keep the z of -11 set above.
+		if(steps[currentAnimation].stepType != StepType.MakeProjectile && steps[currentAnimation].stepType != StepType.MakeIndependentPFX)
+		{
+			finalPosition.z = -10;	//By default, attacks go forward in front of the target.
+		}
 	}
 
 	public virtual void ForceCancel()

@@ -148,26 +148,27 @@ public class AttackAnimationProjectile : MonoBehaviour
 			break;
 			case MovementShape.Arc:
 				// Over the outward and return trips the arc angle goes 0 to PI and back toward
-				// PI/2 then PI, giving a hump on each leg.
+				// PI/2 then PI, giving a hump on each leg; each leg takes half the lifetime, so
+				// both rates are doubled as in the linear shape.
 				if(remainingLifetime >= totalLifetime * 0.75f)
 				{
-					posThisFrame = Vector3.MoveTowards(transform.position, new Vector3(targetPos.x, transform.position.y, targetPos.z), (Vector3.Distance(originPos, targetPos) / totalLifetime) * Time.deltaTime);
-					arcNumber = Mathf.MoveTowards(arcNumber, Mathf.PI / 2, (Mathf.PI / totalLifetime) * Time.deltaTime);
+					posThisFrame = Vector3.MoveTowards(transform.position, new Vector3(targetPos.x, transform.position.y, targetPos.z), (Vector3.Distance(originPos, targetPos) / totalLifetime) * 2 * Time.deltaTime);
+					arcNumber = Mathf.MoveTowards(arcNumber, Mathf.PI / 2, (Mathf.PI / totalLifetime) * 2 * Time.deltaTime);
 				}
 				else if(remainingLifetime >= totalLifetime * 0.5f)
 				{
-					posThisFrame = Vector3.MoveTowards(transform.position, new Vector3(targetPos.x, transform.position.y, targetPos.z), (Vector3.Distance(originPos, targetPos) / totalLifetime)  * Time.deltaTime);
-					arcNumber = Mathf.MoveTowards(arcNumber, Mathf.PI, (Mathf.PI / totalLifetime) * Time.deltaTime);
+					posThisFrame = Vector3.MoveTowards(transform.position, new Vector3(targetPos.x, transform.position.y, targetPos.z), (Vector3.Distance(originPos, targetPos) / totalLifetime) * 2 * Time.deltaTime);
+					arcNumber = Mathf.MoveTowards(arcNumber, Mathf.PI, (Mathf.PI / totalLifetime) * 2 * Time.deltaTime);
 				}
 				else if(remainingLifetime >= totalLifetime * 0.25f)
 				{
-					posThisFrame = Vector3.MoveTowards(transform.position, new Vector3(originPos.x, transform.position.y, originPos.z), (Vector3.Distance(originPos, targetPos) / totalLifetime)  * Time.deltaTime);
-					arcNumber = Mathf.MoveTowards(arcNumber, Mathf.PI / 2, (Mathf.PI / totalLifetime) * Time.deltaTime);
+					posThisFrame = Vector3.MoveTowards(transform.position, new Vector3(originPos.x, transform.position.y, originPos.z), (Vector3.Distance(originPos, targetPos) / totalLifetime) * 2 * Time.deltaTime);
+					arcNumber = Mathf.MoveTowards(arcNumber, Mathf.PI / 2, (Mathf.PI / totalLifetime) * 2 * Time.deltaTime);
 				}
 				else
 				{
-					posThisFrame = Vector3.MoveTowards(transform.position, new Vector3(originPos.x, transform.position.y, originPos.z), (Vector3.Distance(originPos, targetPos) / totalLifetime)  * Time.deltaTime);
-					arcNumber = Mathf.MoveTowards(arcNumber, Mathf.PI, (Mathf.PI / totalLifetime) * Time.deltaTime);
+					posThisFrame = Vector3.MoveTowards(transform.position, new Vector3(originPos.x, transform.position.y, originPos.z), (Vector3.Distance(originPos, targetPos) / totalLifetime) * 2 * Time.deltaTime);
+					arcNumber = Mathf.MoveTowards(arcNumber, Mathf.PI, (Mathf.PI / totalLifetime) * 2 * Time.deltaTime);
 
 				}
 				posThisFrame.y = originPos.y + (Mathf.Sin(arcNumber) * maxYOffset);

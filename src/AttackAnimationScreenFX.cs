@@ -30,8 +30,6 @@ public class AttackAnimationScreenFX : MonoBehaviour
 		
 		timer = lifetime;
 
-		renderer.material.color = Color.clear;
-
 		switch(flashColor)
 		{
 			case AttackAnimationScreenFX.ColorEnum.Red:
@@ -65,6 +63,7 @@ public class AttackAnimationScreenFX : MonoBehaviour
 
 		// Same colour with zero alpha, so the fade changes only transparency.
 		clearColor = new Color(targetColor.r, targetColor.g, targetColor.b, 0);
+		renderer.material.color = clearColor;
 
 		// Distance between the colours as vectors is the alpha gap, 1, so the rate below reaches
 		// full colour exactly at half lifetime.

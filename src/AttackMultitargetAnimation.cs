@@ -230,7 +230,7 @@ public class AttackMultitargetAnimation : AttackAnimation{
 		for(int i = 0; i < allTargetSprites.Length; i++){
 			
 			if(!areTargetsDodging[i]){
-				allTargetSprites[i].Play("sweetspot", 0);
+				allTargetSprites[i].Play("hurt", 0);
 			}
 			else{
 				allTargetSprites[i].Play("dodge", 0);

@@ -45,7 +45,7 @@ public class CombatText : MonoBehaviour {
 			// thisRenderer is set only in SetNumber, so SetNumber must be called before the second
 			// half of the lifetime.
 			thisRenderer.material.color = 
-				Vector4.MoveTowards(thisRenderer.material.color, new Vector4(thisRenderer.material.color.r, thisRenderer.material.color.g, thisRenderer.material.color.b, 0), (Time.deltaTime*lifetime/2));
+				Vector4.MoveTowards(thisRenderer.material.color, new Vector4(thisRenderer.material.color.r, thisRenderer.material.color.g, thisRenderer.material.color.b, 0), (Time.deltaTime/(lifetime/2)));
 		}
 	}
 	

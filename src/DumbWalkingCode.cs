@@ -64,6 +64,7 @@ public class DumbWalkingCode : MapEnum {
 		if(camerastep == true){ // Needs to be first, or the camera will move when it should not
 			PanCameraToTarget();
 		}
+		bool arrivingThisFrame = midstep; // MoveToTargetTile reads the move input itself on arrival
 		if(midstep == true){ // Player is currently moving to a targeted tile
 			MoveToTargetTile();
 		}
@@ -73,7 +74,9 @@ public class DumbWalkingCode : MapEnum {
 		// Interaction and menu input are read only while fully idle, so the player cannot open the
 		// menu or interact mid-step, mid-jump or mid-pan.
 		if(midstep == false && teleportstep == false && camerastep == false && jumpstep == false){ // Check for movement and snap to tile
-			CheckForMoveInput();
+			if(arrivingThisFrame == false){
+				CheckForMoveInput();
+			}
 			if(Input.GetButtonDown("Select")){ // Check for interaction [select/confirm]
 				CheckForInteract(lastDirection);
 			}
@@ -332,11 +335,14 @@ public class DumbWalkingCode : MapEnum {
 						// A pushable block always blocks the step, even on the frame it is pushed.
 						return true;
 					default:
+						pushingTimer = 0f;
 						return false; // Returns false because we hit a tile we can walk on
 				}
+				pushingTimer = 0f;
 				return false; // Returns false because we hit a tile we can walk on
 			}
 			else{
+				pushingTimer = 0f;
 				switch(direction){ // Allows jumping when colliding with a jumppad facing the movement direction
 					case CardinalDirection.Up:
 						// Jump pads use layers 15 to 18 for up, right, down and left; a pad facing
@@ -365,7 +371,6 @@ public class DumbWalkingCode : MapEnum {
 						}
 					break;
 				}
-				pushingTimer = 0f;
 				return true; // Raycast hit something that was not a tile, so we return true (this means there is a wall)
 			}
 		}
@@ -400,8 +405,10 @@ public class DumbWalkingCode : MapEnum {
 	
 	public void Lock(){ // Locks our player characters movement
 		// Moves the player straight to the step's destination so a lock mid-step never leaves them
-		// between tiles.
-		transform.position = targetLocation;
+		// between tiles; an idle player stays where they stand.
+		if(midstep == true){
+			transform.position = targetLocation;
+		}
 		camerastep = false;
 		teleportstep = false;
 		jumpstep = false;

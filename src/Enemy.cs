@@ -332,14 +332,14 @@ public class Enemy : Stats
 		else //by default, it uses the action in the 0 position
 		{
 			currentAttack = actions[0].attack;
-			actions[0].timesUsed = 0;
+			actions[0].timesUsed++;
 		}
 	}
 	
 	bool CheckIfActionQualifies(EnemyAction theAction)
 	{
 		// Both parameters must pass; set one to Always to use a single condition. timesUsed counts
-		// only picks made by priority, not fallback uses.
+		// every pick, the fallback's included.
 		if(CheckActionParameter(theAction.parameter1, theAction.x1, theAction.timesUsed) &&
 		   CheckActionParameter(theAction.parameter2, theAction.x2, theAction.timesUsed))
 		{

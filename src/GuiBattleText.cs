@@ -10,12 +10,12 @@ public class GuiBattleText : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Text hides itself 1.4 seconds after each call; an earlier pending Hide can cut a later
-	/// message short.
+	/// Text hides itself 1.4 seconds after the latest call; an earlier pending Hide is cancelled.
 	/// </summary>
 	public void SetNewAttackText( string newText = "") {
 		battleTextBackground.renderer.enabled = true;
 		battleText.text = newText;
+		CancelInvoke("Hide");
 		Invoke("Hide", 1.4f);
 	}
 	public void Hide() {

@@ -226,6 +226,7 @@ public class RoomDataStorage : MapEnum {
 			} else {
 				newDoor = Instantiate(northWall,  new Vector3(trans.x,                trans.y + (roomHeight / 2f), 0f), Quaternion.identity) as GameObject;
 			}
+			newDoor.transform.parent = go.transform;
 			if (hasWestExit) {
 				if(bossLocation == (x - 1) || bossLocation == x){
 					newDoor = Instantiate(westBossPath,   new Vector3(trans.x - (roomWidth / 2f), trans.y,                0f), Quaternion.identity) as GameObject;
@@ -237,6 +238,7 @@ public class RoomDataStorage : MapEnum {
 			} else {
 				newDoor = Instantiate(westWall,   new Vector3(trans.x - (roomWidth / 2f), trans.y,                0f), Quaternion.identity) as GameObject;
 			}
+			newDoor.transform.parent = go.transform;
 			if (hasSouthExit) {
 				if(bossLocation == (x + 5) || bossLocation == x){
 					newDoor = Instantiate(southBossPath,  new Vector3(trans.x,                trans.y - (roomHeight / 2f), 0f), Quaternion.identity) as GameObject;
@@ -248,6 +250,7 @@ public class RoomDataStorage : MapEnum {
 			} else {
 				newDoor = Instantiate(southWall,  new Vector3(trans.x,                trans.y - (roomHeight / 2f), 0f), Quaternion.identity) as GameObject;
 			}
+			newDoor.transform.parent = go.transform;
 			if (hasEastExit) {
 				if(bossLocation == (x + 1) || bossLocation == x){
 					newDoor = Instantiate(eastBossPath,   new Vector3(trans.x + (roomWidth / 2f), trans.y,                0f), Quaternion.identity) as GameObject;
@@ -259,8 +262,7 @@ public class RoomDataStorage : MapEnum {
 			} else {
 				newDoor = Instantiate(eastWall,   new Vector3(trans.x + (roomWidth / 2f), trans.y,                0f), Quaternion.identity) as GameObject;
 			}
-			// Only the east piece is parented to the room; the other three doors or walls stay at
-			// the scene root.
+			// Each door or wall piece is parented to the room, the east one here.
 			if(newDoor != null){
 				newDoor.transform.parent = go.transform;
 			}

@@ -98,11 +98,12 @@ public class SpriteAnimationManager : MonoBehaviour
 		int currIndex = 0;																			//quick index counter
 		// Texture v runs from the bottom, so rows start at the top and frame index = row * framesX
 		// + column. With framesX 4 and framesY 2, frame 0 sits at (0, 0.5) and frame 4 at (0, 0).
-		for(float y = 1.0f - tileIncrementY; y >= 0; y-=tileIncrementY)
+		// Rows and columns are counted, not stepped in floats, so rounding never drops or adds one.
+		for(int row = 1; row <= framesY; row++)
 		{
-			for(float x = 0; x < xPercentUsed; x+=tileIncrementX)
+			for(int column = 0; column < framesX; column++)
 			{
-				framePositions[currIndex]= new Vector2(x + manualXOffsetFix, y);
+				framePositions[currIndex]= new Vector2(column * tileIncrementX + manualXOffsetFix, 1.0f - row * tileIncrementY);
 				currIndex++;														//increment so we get the next index down the array
 			}
 		}

@@ -139,6 +139,8 @@ public class Stats : BattleEnum {
 	/// </summary>
 	public float TickConditions () {
 		float accumulatedDelay = .2f;
+		// Back to the plain modifier unless Force or Weakness below is still active.
+		currentAttackPercentModifier = 1;
 		// Shielding goes first and reserves a full second, so the green shield number shows before
 		// any damage number.
 		if( conditions[Condition.Shielding] > 0 ){
@@ -156,9 +158,8 @@ public class Stats : BattleEnum {
 		if( conditions[Condition.Force] > 0 ){
 			Invoke ("TickForce", accumulatedDelay);
 			accumulatedDelay += .1f;		//add .1s to the accumulated delay to prevent overlaying functions
-			// Force and Weakness set the modifier here but never reset it to 1, so it holds its
-			// last value after both conditions expire. If both were active, Weakness would win
-			// because it is checked later, though ApplyCondition keeps them mutually exclusive.
+			// If both were active, Weakness would win because it is checked later, though
+			// ApplyCondition keeps them mutually exclusive.
 			currentAttackPercentModifier = 1.5f;
 		}
 		if( conditions[Condition.Weakness] > 0 ){

@@ -33,7 +33,8 @@ public class ThrowawayGUI : MonoBehaviour {
 	List<string> descStrings = new List<string>();
 
 	/// <summary>
-	/// Starts true so a direction held when the picker opens does not move the selection at once.
+	/// Set again with the repeat delay on each show, so a direction held when the picker opens does
+	/// not move the selection at once.
 	/// </summary>
 	bool holdingButton = true;
 	float timeBetweenMenuSelectionsWhileHoldingButton = .15f;
@@ -191,6 +192,7 @@ public class ThrowawayGUI : MonoBehaviour {
 
 		selection = 0;
 		SelectNumber (selection);
+		StartButtonHold ();
 
 		throwawayObject.transform.position = activePos.position;
 	}
@@ -219,6 +221,7 @@ public class ThrowawayGUI : MonoBehaviour {
 
 		selection = 0;
 		SelectNumber (selection);
+		StartButtonHold ();
 
 		throwawayObject.transform.position = activePos.position;
 	}

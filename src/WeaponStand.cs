@@ -23,8 +23,9 @@ public class WeaponStand : NPC {
 			sprite.Play ("closed", 0);
 		}
 
-		// Armory stands get their weapon from SetupArmoryStand, so only lone stands draw one here.
-		if (partOfArmoryRoom == false) {
+		// Armory stands get their weapon from SetupArmoryStand, and a lone stand keeps one passed in
+		// through SetupLoneWeapon before Start; only an empty lone stand draws one here.
+		if (partOfArmoryRoom == false && weaponWithin == null) {
 			omniDatabase = GameObject.FindGameObjectWithTag ("DatabaseOfEverything").GetComponent<DatabaseManager>();
 			weaponWithin = omniDatabase.DrawWeapon();
 			floatingWeapon.renderer.material = weaponWithin.GetComponent<Weapon>().icon;

@@ -86,6 +86,11 @@ namespace UnityEngine
 			invokes.Add(new Scheduled { due = Time.time + delay, order = order++, target = target, method = method });
 		}
 
+		internal static void CancelInvoke(MonoBehaviour target, string method)
+		{
+			invokes.RemoveAll(s => (object)s.target == target && s.method == method);
+		}
+
 		internal static void ScheduleDestroy(Object victim, float delay)
 		{
 			destroys.Add(new Scheduled { due = Time.time + delay, order = order++, victim = victim });
@@ -154,8 +159,7 @@ namespace UnityEngine
 			}
 			foreach (Scheduled s in invokes.Where(s => s.due <= Time.time).OrderBy(s => s.due).ThenBy(s => s.order).ToArray())
 			{
-				invokes.Remove(s);
-				if (s.target.IsAlive()) CallByName(s.target, s.method, null, false);
+				if (invokes.Remove(s) && s.target.IsAlive()) CallByName(s.target, s.method, null, false);
 			}
 			foreach (Scheduled s in destroys.Where(s => s.due <= Time.time).OrderBy(s => s.order).ToArray())
 			{

@@ -203,6 +203,7 @@ namespace UnityEngine
 		internal bool started;
 
 		public void Invoke(string methodName, float time) { Engine.ScheduleInvoke(this, methodName, time); }
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 	}
 
 	public sealed class Transform : Component

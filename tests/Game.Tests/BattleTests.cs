@@ -185,6 +185,37 @@ public class BattleTests
 		Assert.Contains("battler: Slime " + slime + " JP 0/0 SP 0", Status(p));
 	}
 
+	[Fact]
+	public void APressOnTheSecondFrameOfAOneHitSwingIsNoSweetSpot()
+	{
+		// The first frame's press is ignored; the second frame is far from the Sword's one hit at 0.45 s.
+		Play p = Fight();
+		p.Type("select", "select");
+		AttackAnimation sword = Get<Ally>("Hero").attack0.atkAnimation;
+		Input.HoldButton("Select");
+		for (int f = 0; f < 60 && sword.playFrame < 1; f++)
+		{
+			p.host.Frames(1);
+			Input.ReleaseAll();
+		}
+		Input.HoldButton("Select");
+		p.host.Frames(1);
+		Input.ReleaseAll();
+		Assert.Equal((2, true), (sword.playFrame, sword.attemptedSS));
+		Assert.True(Play.Find<AttackAnimationScreenFX>() == null);
+		p.Type("wait 1");
+		Assert.Contains("battler: Slime HP 10/12", Status(p));
+	}
+
+	[Fact]
+	public void AQuakeWithoutTheSweetSpotPlaysTheTargetsHurtAnimation()
+	{
+		Play p = Fight("Quake|Sword");
+		p.Type("select", "select", "select", "wait 0.35");
+		SpriteAnimationManager bat = Get<Enemy>("Bat").sprite;
+		Assert.Equal("hurt", bat.animations[(int)Build.Get(bat, "currAnimNum")].name);
+	}
+
 	[Theory]
 	[InlineData(true, "Hero HP 29/30")]
 	[InlineData(false, "Hero HP 27/30")]
@@ -212,6 +243,18 @@ public class BattleTests
 		Assert.Contains("Hero HP 29/30 JP 10/10 SP 0 impulse 10 coins 5 [Poison 2, Bleed 2, Shielding 2]", s);
 		Assert.Contains("Slime HP 12/12 JP 0/0 SP 3 [Sleep 2]", s);
 		Assert.Contains("Bat HP 4/8 JP 0/0 SP 0\n", s);
+	}
+
+	[Fact]
+	public void ForceRaisesTheAttackOnlyWhileItLasts()
+	{
+		Play p = Fight();
+		Ally hero = Get<Ally>("Hero");
+		hero.conditions[Cond.Force] = 1;
+		SwordOnTheBat(p);
+		Assert.Equal(1.5f, hero.currentAttackPercentModifier);
+		SwordOnTheBat(p);
+		Assert.Equal(1f, hero.currentAttackPercentModifier);
 	}
 
 	[Fact]
@@ -375,14 +418,28 @@ public class BattleTests
 		Assert.Equal(new[] { 1 - used, used }, slime.actions.Select(a => a.timesUsed));
 	}
 
+	[Fact]
+	public void AFallbackUseCountsTowardAnActionsLimit()
+	{
+		// Tackle may be picked once and Acid never qualifies, so the second turn falls back to Tackle.
+		Play p = Fight();
+		Enemy slime = Get<Enemy>("Slime");
+		slime.actions[0].parameter1 = Param.HasBeenUsedLessThanXTimes;
+		slime.actions[0].x1 = 1;
+		slime.actions[1].parameter1 = Param.HPLessThanX;
+		slime.actions[1].x1 = 1;
+		SwordOnTheBat(SwordOnTheBat(p));
+		Assert.Equal(new[] { 2, 0 }, slime.actions.Select(a => a.timesUsed));
+	}
+
 	[Theory]
 	[InlineData(AllyInterruptListener.InterruptType.DamageTaken, 3, true, 10, 3, Cond.None, "True False")]
 	[InlineData(AllyInterruptListener.InterruptType.DamageTaken, 3, false, 10, 3, Cond.None, "True True")]
 	[InlineData(AllyInterruptListener.InterruptType.DamageTaken, 3, true, 10, 2, Cond.None, "False False")]
 	[InlineData(AllyInterruptListener.InterruptType.HPisAtOrBelow, 10, true, 10, 1, Cond.None, "True False")]
 	[InlineData(AllyInterruptListener.InterruptType.HPisAtOrBelow, 10, true, 11, 1, Cond.None, "False False")]
-	[InlineData(AllyInterruptListener.InterruptType.GainedCondition, (int)Cond.Sleep, true, 10, 1, Cond.Thorns, "True False")]
-	[InlineData(AllyInterruptListener.InterruptType.GainedCondition, (int)Cond.Sleep, true, 10, 1, Cond.Poison, "False False")]
+	[InlineData(AllyInterruptListener.InterruptType.GainedCondition, (int)Cond.Sleep, true, 10, 1, Cond.Sleep, "True False")]
+	[InlineData(AllyInterruptListener.InterruptType.GainedCondition, (int)Cond.Sleep, true, 10, 1, Cond.Thorns, "False False")]
 	[InlineData(AllyInterruptListener.InterruptType.RandomChance, 99, false, 10, 1, Cond.None, "True True")]
 	public void AnInterruptListenerAnswersItsTrigger(AllyInterruptListener.InterruptType type, int parameter, bool once, int hp, int damage, Cond condition, string expected)
 	{
@@ -410,5 +467,45 @@ public class BattleTests
 		Until(p, "ring: main");
 		Assert.True(e.AmIDead());
 		Assert.Contains("coins " + coins, Status(p));
+	}
+
+	[Fact]
+	public void AnOutAndBackArcProjectileReachesTheTargetAtHalfTimeAndComesBack()
+	{
+		GameHost host = new GameHost(1, GauntletStarter.GameMode.BattleTest);
+		AttackAnimationProjectile shot = new GameObject("Boomerang").AddComponent<AttackAnimationProjectile>();
+		shot.projectileType = AttackAnimationProjectile.ProjectileType.TweenTowardTargetThenReturnToOrigin;
+		shot.moveShape = AttackAnimationProjectile.MovementShape.Arc;
+		shot.maxYOffset = 10;
+		shot.Setup(1f, new Vector3(60, 0, 0));
+		host.Wait(0.5f);
+		Assert.InRange(shot.transform.position.x, 59f, 60f);
+		Assert.InRange(shot.transform.position.y, -1f, 1f);
+		host.Wait(0.48f);
+		Assert.InRange(shot.transform.position.x, 0f, 3f);
+	}
+
+	/// <summary>Sheets whose float steps do not add up: each frame sits on its own row and column.</summary>
+	[Fact]
+	public void EveryFrameOfASpriteSheetGetsItsRowAndColumn()
+	{
+		GameHost host = new GameHost(1, GauntletStarter.GameMode.BattleTest);
+		foreach (int n in new[] { 3, 5, 6, 7 })
+		{
+			// Built as the host builds a scene: Awake once the fields are set.
+			Engine.building = true;
+			GameObject go = new GameObject("Sheet");
+			Build.Render(go);
+			SpriteAnimationManager sheet = go.AddComponent<SpriteAnimationManager>();
+			sheet.framesX = sheet.framesY = n;
+			sheet.animations = new[] { new SpriteAnimationManager.SpriteAnimation("last", n * n - 1, n * n - 1, 12f, true) };
+			Engine.FinishBuilding();
+			host.Frames(1);
+			sheet.Play("last");
+			host.Frames(1);
+			Vector2 offset = go.renderer.material.mainTextureOffset;
+			Assert.Equal((System.Math.Round((n - 1) / (double)n, 4), 0.0), (System.Math.Round(offset.x, 4), System.Math.Round(offset.y, 4)));
+		}
+		Assert.Empty(Engine.errors);
 	}
 }

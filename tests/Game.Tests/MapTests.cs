@@ -186,6 +186,9 @@ public class MapTests
 		At(partner.x, partner.y, PlayerAt());
 		At(tile.linkedTile.room.transform.position.x, tile.linkedTile.room.transform.position.y, CameraAt());
 		Assert.Contains("room " + tile.linkedTile.room.ReturnRoomNumber() + ",", p.host.Status());
+		// Locked there, as a faced NPC's Select does, the player stays on the partner tile.
+		Play.Find<DumbWalkingCode>().Lock();
+		At(partner.x, partner.y, PlayerAt());
 	}
 
 	[Fact]

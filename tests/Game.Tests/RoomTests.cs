@@ -154,6 +154,18 @@ public class RoomTests
 	}
 
 	[Fact]
+	public void ALoneStandSetUpBeforeItsStartGivesThatWeapon()
+	{
+		Play p = InRoom(null);
+		GameObject chosen = Items<Weapon>(1)[0];
+		Drop<WeaponStand>(RoomContents.weaponStand, 15).SetupLoneWeapon(chosen);
+		Use(p, 15);
+		p.Type("wait 1");
+		Assert.Same(chosen, Data.weapons[2]);
+		p.NoErrors();
+	}
+
+	[Fact]
 	public void RelicJoinsTheMenuAndBoosterRaisesStats()
 	{
 		Play p = InRoom(null);
