@@ -194,8 +194,7 @@ public class Ally : Stats {
 			//instantiate item, store reference
 			GameObject cons = Instantiate(g, Vector3.zero, Quaternion.identity) as GameObject;
 			cons.transform.parent = transform;
-			Consumable consumable = cons.GetComponent<Consumable>();
-			consumables.Add(consumable);
+			consumables.Add(cons.GetComponent<Consumable>());
 		}
 	}
 	
@@ -942,14 +941,12 @@ public class Ally : Stats {
 	public BattleEnum.TargetScheme ReturnAttackTargetSchemeByIntSelection(int newOption)
 	{	
 		// newOption is a packed menu option, not a weapon slot.
-		BattleEnum.TargetScheme target = attackSchemeByOption[newOption];
-		return target;
+		return attackSchemeByOption[newOption];
 	}
 	
 	public BattleEnum.TargetScheme ReturnItemTargetSchemeByIntSelection(int newOption)
 	{
-		BattleEnum.TargetScheme target = consumableTargets[newOption];
-		return target;
+		return consumableTargets[newOption];
 	}
 	
 	//returns the target position on screen

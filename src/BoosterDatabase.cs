@@ -10,13 +10,11 @@ public class BoosterDatabase : MonoBehaviour
 	/// </summary>
 	public GameObject RollForUniqueBoosterAtCompleteRandom ()
 	{
-		GameObject randomBooster = possibleBoosters[Random.Range(0,possibleBoosters.Count)];
-		return randomBooster;
+		return possibleBoosters[Random.Range(0,possibleBoosters.Count)];
 	}
 	public int ReturnBoosterIndex (GameObject checkBooster)
 	{
 		// Returns -1 for a booster not in the list.
-		int boosterIndex = possibleBoosters.IndexOf(checkBooster);
-		return boosterIndex;
+		return possibleBoosters.IndexOf(checkBooster);
 	}
 }

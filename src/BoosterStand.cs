@@ -23,7 +23,7 @@ public class BoosterStand : NPC {
 		// A stand set up by SetupBoosterStand before Start keeps that booster; otherwise it draws
 		// one at random from the database.
 		if (boosterWithin == null) {
-			omniDatabase = GameObject.FindGameObjectWithTag("DatabaseOfEverything").GetComponent<DatabaseManager>() as DatabaseManager;
+			omniDatabase = GameObject.FindGameObjectWithTag("DatabaseOfEverything").GetComponent<DatabaseManager>();
 			boosterWithin = omniDatabase.DrawBooster();
 			floatingBooster.renderer.material = boosterWithin.GetComponent<Booster>().icon;
 		}

@@ -29,18 +29,15 @@ public class DatabaseManager : MonoBehaviour
 	}
 	public bool DrawArmoryWeapons (ArmoryRoom targetRoom)
 	{
-		bool armoryPacked = weapons.RollForArmoryWeapons(targetRoom);	
-		return armoryPacked;	
+		return weapons.RollForArmoryWeapons(targetRoom);
 	}
 	public bool CheckIfWeaponHasBeenSeen(GameObject weaponToCheck)
 	{
-		bool isWeaponNew = weapons.CheckIfWeaponHasBeenSeen(weaponToCheck);
-		return isWeaponNew;
+		return weapons.CheckIfWeaponHasBeenSeen(weaponToCheck);
 	}
 	public int ReturnWeaponIndex(GameObject weaponToCheck)
 	{
-		int weaponIndex = weapons.ReturnWeaponIndex(weaponToCheck);
-		return weaponIndex;
+		return weapons.ReturnWeaponIndex(weaponToCheck);
 	}
 	public GameObject DrawRelic ()
 	{
@@ -48,13 +45,11 @@ public class DatabaseManager : MonoBehaviour
 	}
 	public bool CheckIfRelicHasBeenSeen(GameObject relicToCheck)
 	{
-		bool isRelicNew = relics.CheckIfRelicHasBeenSeen(relicToCheck);
-		return isRelicNew;
+		return relics.CheckIfRelicHasBeenSeen(relicToCheck);
 	}
 	public int ReturnRelicIndex(GameObject relicToCheck)
 	{
-		int relicIndex = relics.ReturnRelicIndex(relicToCheck);
-		return relicIndex;
+		return relics.ReturnRelicIndex(relicToCheck);
 	}
 	public GameObject DrawBooster ()
 	{

@@ -410,8 +410,7 @@ public class RoomDataStorage : MapEnum {
 				Debug.Log (x);
 			}
 		}
-		int someIntToReturn = newList [Random.Range (0, newList.Count)];
-		return someIntToReturn;
+		return newList [Random.Range (0, newList.Count)];
 	}
 
 	public string ConvertRoomTypesToCodeString(){

@@ -14,7 +14,7 @@ public class TeleportTile : MapEnum {
 	public Vector3 ReturnLinkedTilePosition() {
 		Vector3 newPos = linkedTileObject.transform.position;
 		// Keeps the linked tile's x and y but forces z to 0.
-		return new Vector3(newPos.x, linkedTileObject.transform.position.y, 0.0f);
+		return new Vector3(newPos.x, newPos.y, 0.0f);
 	}
 
 	public RoomManager ReturnLinkedTileRoom() {
