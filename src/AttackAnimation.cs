@@ -211,7 +211,7 @@ public class AttackAnimation : BattleEnum
 	public virtual void JumpToPosition()
 	{
 		Vector3 tempPos = Vector3.zero;
-		float posZ = 0;
+		float angleZ = 0;
 
 		// Z is kept from the current position so the jump only moves in X and Y.
 		tempPos.z = actorSprite.transform.position.z;
@@ -237,9 +237,9 @@ public class AttackAnimation : BattleEnum
 
 		// Rotates up to 720 degrees per step length toward 360, giving the spin during the jump;
 		// StartCurrentStep resets the rotation.
-		posZ = Mathf.MoveTowards(actorSprite.transform.localRotation.eulerAngles.z, 360, (720 / steps[currentAnimation].seconds) * Time.deltaTime);
+		angleZ = Mathf.MoveTowards(actorSprite.transform.localRotation.eulerAngles.z, 360, (720 / steps[currentAnimation].seconds) * Time.deltaTime);
 
-		actorSpriteObject.transform.localRotation = Quaternion.Euler(0,0,posZ);
+		actorSpriteObject.transform.localRotation = Quaternion.Euler(0,0,angleZ);
 
 		TickAnimTimer();
 	}

@@ -45,11 +45,11 @@ public class ConsumableDatabase : MonoBehaviour
 		int diceRoll = Random.Range(0,totalChances);
 		for (int i = 0; i<possibleConsumables.Count; i++)
 		{
-			ConsumableChoice pickup = possibleConsumables[i];
-			runningTotal += pickup.ReturnChance();
+			ConsumableChoice choice = possibleConsumables[i];
+			runningTotal += choice.ReturnChance();
 			if (diceRoll < runningTotal)
 			{
-				return pickup.ReturnConsumableObject();
+				return choice.ReturnConsumableObject();
 			}
 		}
 		return null;

@@ -255,14 +255,14 @@ public class Enemy : Stats
 					currentAttack.StartAttack(t, t.gameObject, t.ReturnSprite(), atk, currentAttackPercentModifier);
 					break;
 				case BattleEnum.TargetScheme.AllAllies:
-					Stats[] teamStats = actor.manager.ReturnAllActiveAllyStats();
-					SpriteAnimationManager[] teamSprites = new SpriteAnimationManager[teamStats.Length];
-					for(int i = 0; i<teamStats.Length; i++)
+					Stats[] allyStats = actor.manager.ReturnAllActiveAllyStats();
+					SpriteAnimationManager[] allySprites = new SpriteAnimationManager[allyStats.Length];
+					for(int i = 0; i<allyStats.Length; i++)
 					{
-						teamSprites[i] = teamStats[i].ReturnSprite();
+						allySprites[i] = allyStats[i].ReturnSprite();
 					}
 					
-					currentAttack.StartMultitargetAttack(teamStats, teamSprites, atk, currentAttackPercentModifier);
+					currentAttack.StartMultitargetAttack(allyStats, allySprites, atk, currentAttackPercentModifier);
 					break;
 				case BattleEnum.TargetScheme.AllEnemies:
 					Stats[] enemyStats = actor.manager.ReturnAllActiveEnemyStats();
@@ -496,9 +496,9 @@ public class Enemy : Stats
 		transform.position = new Vector3(transform.position.x, transform.position.y, -5);
 		if(preemptiveAttacks.Length>0)
 		{
-			foreach(EnemyAttack atk in preemptiveAttacks)
+			foreach(EnemyAttack preemptiveAttack in preemptiveAttacks)
 			{
-				atk.Setup(actor, this, sprite.gameObject);
+				preemptiveAttack.Setup(actor, this, sprite.gameObject);
 			}
 			state = State.Preemptive;
 		}

@@ -15,7 +15,7 @@ public class MapEnum : MonoBehaviour {
 	/// <summary>
 	/// Returns -1 for a character not in the table.
 	/// </summary>
-	public int ConvertAlphaNumToInt(char stringToEncode){
-		return alphaNumStr.IndexOf (stringToEncode);
+	public int ConvertAlphaNumToInt(char charToDecode){
+		return alphaNumStr.IndexOf (charToDecode);
 	}
 }

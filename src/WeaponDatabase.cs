@@ -73,10 +73,10 @@ public class WeaponDatabase : MonoBehaviour
         overflowTick = 0;
         currentWeaponObjects = playerData.weapons;
 
-        GameObject[] povWeps = ReturnTwoUniqueWeps();
-        targetRoom.RecieveTwoQualifiedWeapons(povWeps[0], povWeps[1]);
-        alreadySeenWeapons.Add(povWeps[0]);
-        alreadySeenWeapons.Add(povWeps[1]);
+        GameObject[] weaponPair = ReturnTwoUniqueWeps();
+        targetRoom.RecieveTwoQualifiedWeapons(weaponPair[0], weaponPair[1]);
+        alreadySeenWeapons.Add(weaponPair[0]);
+        alreadySeenWeapons.Add(weaponPair[1]);
         return true;
     }
 
