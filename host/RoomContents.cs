@@ -115,7 +115,7 @@ public static class RoomContents
 	/// <summary>Something the player faces and uses: layer 13, its tag, a tile-sized box, a blank sprite.</summary>
 	static GameObject Thing(Transform parent, string name, string tag, float x, float y)
 	{
-		GameObject go = Build.Obj(name, parent, x, y, 0, tag, 13);
+		GameObject go = Build.Obj(name, parent, x, y, 0, tag, MapContent.FacedLayer);
 		Build.Box(go);
 		Build.Render(go);
 		return go;

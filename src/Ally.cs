@@ -166,11 +166,11 @@ public class Ally : Stats {
 		{
 			//type check the relic
 			Relic r = newRelics[i].GetComponent<Relic>();
-			// Only relics whose type reads as 0 become interrupt listeners here; every other relic
-			// type is skipped.
-			if( r.ReturnRelicTypeAsInt() != 0) { continue; }
+			// Only Interrupt relics become interrupt listeners here; every other relic type is
+			// skipped.
+			if( r.ReturnRelicTypeAsInt() != (int)Relic.RelicType.Interrupt) { continue; }
 			
-			//it its preemptive, instantiate as gameobject
+			//it is an interrupt, instantiate as gameobject
 			GameObject wep = Instantiate(r.ReturnAttackObject(), transform.position, Quaternion.identity) as GameObject;
 			wep.transform.parent = transform;
 			AllyInterruptListener attack = wep.GetComponent<AllyInterruptListener>();

@@ -58,9 +58,9 @@ public class MapStatsGUI : MonoBehaviour {
 	}
 
 	public void AutoPopup () {
-		// Two seconds of forced visibility, counted down in Update; it only has an effect while
-		// shiftable or locked.
-		autoPopupRemaining = 2f;
+		// autoPopupLength seconds of forced visibility, counted down in Update; it only has an
+		// effect while shiftable or locked.
+		autoPopupRemaining = autoPopupLength;
 	}
 
 	public void EnableMapGui () {

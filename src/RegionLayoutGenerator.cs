@@ -93,7 +93,7 @@ public class RegionLayoutGenerator : MapEnum
     /// </summary>
     private void GenerateRegionRooms()
     {
-        for (int i = 0; i < 25; i++) //Room total in the future will have to grab the previous floor + this floor + the next floor
+        for (int i = 0; i < roomTotal; i++) //Room total in the future will have to grab the previous floor + this floor + the next floor
         {
             // Rooms are built in index order so each one can read the south and east doors already
             // chosen by the room above and the room to its left.
@@ -101,7 +101,7 @@ public class RegionLayoutGenerator : MapEnum
         }
 
         //Now let's populate the list of rooms we've traced to make sure every room is leading somewhere.
-        for (int i = 0; i < 25; i++)
+        for (int i = 0; i < roomTotal; i++)
         {
             // Tracing goes in index order too, since each room joins the cluster of its north or
             // west neighbour, which must already be traced.

@@ -288,18 +288,18 @@ public class RoomDataStorage : MapEnum {
 
 	public void DecideStartingLocation(){
 		startingLocation = 12;
-		assignedLocations.Add (12);
-		availableRooms.Remove (12);
+		assignedLocations.Add (startingLocation);
+		availableRooms.Remove (startingLocation);
 	}
 
 	/// <summary>
-	/// This copies a reference, so removing 12 also removes it from deadEnds itself. With no dead
+	/// This copies a reference, so removing the start room also removes it from deadEnds itself. With no dead
 	/// end left, the boss goes into the last island chain.
 	/// </summary>
 	public void DecideBossLocation(){
 		List<int> possibleBossLocations = deadEnds;
-		if (possibleBossLocations.Contains (12)) {
-			possibleBossLocations.Remove(12);
+		if (possibleBossLocations.Contains (startingLocation)) {
+			possibleBossLocations.Remove(startingLocation);
 		}
 		if (possibleBossLocations.Count > 0) {
 			bossLocation = PickUniqueRoomFromList (possibleBossLocations);
