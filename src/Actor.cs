@@ -83,7 +83,7 @@ public class Actor : BattleEnum
 	//announce you're ready to play
 	public void BattleSetupResponse()
 	{
-		//call for the manager to check how many IBattler actors there are.  When they're all in, battle starts.
+		//call for the manager to check how many actors there are.  When they're all in, battle starts.
 		manager.ActorCheckIn();
 	}
 	

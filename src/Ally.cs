@@ -437,7 +437,7 @@ public class Ally : Stats {
 				break;
 			
 			case BattleEnum.TargetScheme.Self:
-				// Self-targeted attacks always pass a modifier of 1 and ignore
+				// Self-targeted preemptives always pass a modifier of 1 and ignore
 				// currentAttackPercentModifier.
 				preemptiveAttacks[currentPreemptive].StartAttack(this, this.gameObject, ReturnSprite(), atk, 1f);
 				break;
@@ -477,8 +477,8 @@ public class Ally : Stats {
 			default:
 				break;
 			}
-			// The index moves on even when the target scheme matches no case, so an unknown scheme
-			// is skipped and cannot stall the chain.
+			// The index moves on even when the target scheme matches no case; no attack starts
+			// then, so nothing calls EndTurn (every TargetScheme has a case above).
 			currentPreemptive++;
 		}
 		else
@@ -566,7 +566,7 @@ public class Ally : Stats {
 			
 			ReloadConditionGUI();
 			
-			//check if this should be the last turn
+			//check if a full impulse meter earns an extra turn
 			if(impulse >= impulseMax)
 			{
 				//set impulse
@@ -594,7 +594,7 @@ public class Ally : Stats {
 		}
 	}
 	
-	//called for by BattleActor beginning turn in order of speed
+	//called for by Actor.StartPreemptive, one actor at a time in list order
 	public void StartPreemptive()
 	{	
 		//start only if there are preemptives waiting

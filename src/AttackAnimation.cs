@@ -221,7 +221,7 @@ public class AttackAnimation : BattleEnum
 		if(animTimer > steps[currentAnimation].seconds / 2)
 		{
 			// The vertical speed shrinks as jumpStrength runs down each frame, slowing near the
-			// apex and again near the landing.
+			// apex; past it jumpStrength goes negative, so the fall speeds up again.
 			tempPos.y = Mathf.MoveTowards(actorSprite.transform.position.y, jumpApex, ((distance / steps[currentAnimation].seconds) * Time.deltaTime) * (Mathf.Abs(jumpStrength) * 7));
 		}
 		else

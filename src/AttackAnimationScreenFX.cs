@@ -21,7 +21,7 @@ public class AttackAnimationScreenFX : MonoBehaviour
     private Color targetColor;
     private Color clearColor;
 
-    private float distance; //Curr color.
+    private float distance; //Distance from clearColor to targetColor.
 
 	private void Awake()
 	{

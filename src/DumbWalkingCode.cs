@@ -73,7 +73,7 @@ public class DumbWalkingCode : MapEnum {
 		}
 		// Interaction and menu input are read only while fully idle, so the player cannot open the
 		// menu or interact mid-step, mid-jump or mid-pan.
-		if(midstep == false && teleportstep == false && camerastep == false && jumpstep == false){ // Check for movement and snap to tile
+		if(midstep == false && teleportstep == false && camerastep == false && jumpstep == false){ // Check for movement, interaction and the menu
 			if(arrivingThisFrame == false){
 				CheckForMoveInput();
 			}
@@ -286,11 +286,11 @@ public class DumbWalkingCode : MapEnum {
 			break;
 		}
 		RaycastHit hit;
-		// Every hit within one tile counts as a wall unless it is on layer 14 (walkable tiles) or
-		// a jump pad facing the movement direction.
+		// Every hit within one tile counts as a wall unless it is on layer 14 (walkable tiles, but
+		// not a pushable block) or a jump pad facing the movement direction.
 		if(Physics.Raycast(ray, out hit, 10f)){ // Returns true if the raycast hits something (This means there is a wall)
 			if(hit.transform.gameObject.layer == 14){
-				switch(hit.transform.tag){ // Depending on which tag is hit with the ray, cast to the correct gameobject type and call it's interact function
+				switch(hit.transform.tag){ // Depending on which tag is hit with the ray, pan the camera, teleport or push
 					case "CameraTile":
 						CameraTile cameraTile = hit.transform.gameObject.GetComponent<CameraTile>();
 						// Only a change of room starts a pan, so walking over camera tiles inside
@@ -386,14 +386,14 @@ public class DumbWalkingCode : MapEnum {
 		// 15; x = 12 gives rem 2, which rounds down to 10.
 		float rem = (fixedPlayerLocation.x % 5); // Calculates x value modulus based on how many pixels we want our tiles to be
 		if(rem >= 2.5f){ // If rem is above 2.5f, when were really close to being over the line between grid elements, so EITHER we are already over the grid or we need to snap to the grid
-			fixedPlayerLocation.x += (5 - rem); // If we are closer to the grid, we can't just snap, we need to see if we are moving (if we are we basically ignore)
+			fixedPlayerLocation.x += (5 - rem); // Rounds up to the next multiple of 5
 		}
 		else{
 			fixedPlayerLocation.x -= rem;
 		}
 		rem = (fixedPlayerLocation.y % 5); // Calculates y value modulus based on how many pixels we want our tiles to be
 		if(rem >= 2.5f){ // If rem is above 2.5f, when were really close to being over the line between grid elements, so EITHER we are already over the grid or we need to snap to the grid
-			fixedPlayerLocation.y += (5 - rem); // If we are closer to the grid, we can't just snap, we need to see if we are moving (if we are we basically ignore)
+			fixedPlayerLocation.y += (5 - rem); // Rounds up to the next multiple of 5
 		}
 		else{
 			fixedPlayerLocation.y -= rem;

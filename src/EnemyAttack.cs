@@ -79,7 +79,8 @@ public class EnemyAttack : Attack {
 				stat.ReloadConditionGUI();
 			}
 		}
-		// Every path through the attack ends with this call, which passes the turn on.
+		// Every path through the attack but the multi-target secondary one (see AnimationFinished)
+		// ends with this call, which passes the turn on.
 		thisEnemy.EndTurn();
 	}
 	

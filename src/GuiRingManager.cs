@@ -190,8 +190,8 @@ public class GuiRingManager : BattleEnum
                 {
                     audio.PlayOneShot(confirmSFX);
                     SetActiveRing(Menu.Item);
-                    // currentOption is 1 here, so this shows item slot 1's text while the item
-                    // ring opens with slot 0 selected.
+                    // SetActiveRing has just set currentOption back to 0, so this shows item slot
+                    // 0's text, the slot the item ring opens on.
                     descriptionGui.SetNewText(itemTitles[currentOption],itemDescriptions[currentOption]);
                 }
                 else

@@ -78,8 +78,8 @@ public class MapMenuGUI : MonoBehaviour {
 	List<string> relicDescStrs = new List<string>();
 	
 	/// <summary>
-	/// Starts true so an axis already held when the menu opens doesn't switch submenu straight
-	/// away.
+	/// Starts true, but with timeUntilNextMenuSelectionWhileHoldingButton at 0 an axis already
+	/// held when the menu first opens still switches submenu at once.
 	/// </summary>
 	bool holdingButton = true;
 	public GameObject[] relicObjects;

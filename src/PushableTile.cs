@@ -7,7 +7,7 @@ public class PushableTile : MapEnum {
 	
 	private bool pushed;
 
-	//Speed would actually represent the final resting place we were pushed to.
+	//finalRest is the resting place we are being pushed to.
 	private bool pushing;
 	private Vector3 finalRest;
 

@@ -212,8 +212,8 @@ public class RegionLayoutGenerator : MapEnum
 
 
 
-        // Every room that is not blank goes into availableRooms; rooms with exactly one door also
-        // go into deadEndRooms.
+        // Every room with at least one door goes into availableRooms; rooms with exactly one door
+        // also go into deadEndRooms.
         if (northConnect)
         {
             if (westConnect)
@@ -490,7 +490,7 @@ public class RegionLayoutGenerator : MapEnum
 
         tracedRooms.Add(r);
         
-        //Next, trace the path connections recursivly.
+        //Next, join the path connections to the cluster of the north or west neighbour.
         if (r >= 5 && CheckForNorthPath(r)) //Check if there's north path, and that we're not on the top row.
         {
             // A room linked both north and west can join two clusters that were separate until

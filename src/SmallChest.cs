@@ -1,12 +1,12 @@
 using UnityEngine;
 
+/// <summary>
+/// Closed chest that sells or gives one consumable drawn at Start.
+/// </summary>
 public class SmallChest : NPC {
 	public SpriteAnimationManager sprite;
 	public GameObject openPFX;
 
-	/// <summary>
-	/// Closed chest that sells or gives one consumable drawn at Start.
-	/// </summary>
 	private DatabaseManager omniDatabase;
 	private bool open;
 

@@ -16,8 +16,8 @@ public class WishingWell : NPC {
 	
 	// Use this for initialization
 	public void Start () {
-		// Random.Range on floats excludes the maximum, so with a range of (3, 6) the cost is 3, 4
-		// or 5.
+		// Random.Range on floats includes the maximum, so with a range of (3, 6) the cost is 3, 4
+		// or 5, and 6 only when the roll lands exactly on the maximum.
 		coinCost = Mathf.FloorToInt (Random.Range (coinsToWinRange.x, coinsToWinRange.y));
 	}
 
