@@ -22,7 +22,7 @@ public static class BattleContent
 	public static List<GameObject> relics;
 	/// <summary>Consumable item prefabs (Consumable + ItemAttack).</summary>
 	public static List<GameObject> consumables;
-	/// <summary>The battle rig: a root far from the map with its own camera; its child holds the BattleManager.</summary>
+	/// <summary>The battle rig (a root far from the map with its own camera; its child holds the BattleManager), and the hero and monster prefabs.</summary>
 	public static GameObject battlePrefab, hero, slime, bat, ogre;
 
 	/// <summary>The sweet-spot screen flash, and the other effects the attacks spawn.</summary>

@@ -21,10 +21,10 @@ public static class RoomContents
 	public static void BuildPrefabs()
 	{
 		sparkle = Build.Effect("Sparkle");
-		hpPickup = Build.Prefab(PickupAt("HPPickup", Pickup.StatToChange.HP, 10));
-		jpPickup = Build.Prefab(PickupAt("JPPickup", Pickup.StatToChange.JP, 5));
-		coinPickup = Build.Prefab(PickupAt("CoinPickup", Pickup.StatToChange.Coins, 5));
-		smallChest = Build.Prefab(ChestAt());
+		hpPickup = Build.Prefab(NewPickup("HPPickup", Pickup.StatToChange.HP, 10));
+		jpPickup = Build.Prefab(NewPickup("JPPickup", Pickup.StatToChange.JP, 5));
+		coinPickup = Build.Prefab(NewPickup("CoinPickup", Pickup.StatToChange.Coins, 5));
+		smallChest = Build.Prefab(NewChest());
 		weaponStand = Build.Prefab(WeaponStandAt(null, 0, 0).gameObject);
 		relicStand = Build.Prefab(RelicStandAt(null, 0, 0));
 		booster = BattleContent.Item<Booster>("Vigor Seed", "Max HP +5, Attack +1");
@@ -128,7 +128,7 @@ public static class RoomContents
 		return go;
 	}
 
-	static GameObject PickupAt(string name, Pickup.StatToChange stat, int magnitude)
+	static GameObject NewPickup(string name, Pickup.StatToChange stat, int magnitude)
 	{
 		GameObject go = Thing(null, name, "Pickup", 0, 0);
 		Pickup p = Build.Add<Pickup>(go);
@@ -138,7 +138,7 @@ public static class RoomContents
 		return go;
 	}
 
-	static GameObject ChestAt()
+	static GameObject NewChest()
 	{
 		GameObject go = Thing(null, "SmallChest", "SmallChest", 0, 0);
 		SmallChest chest = Build.Add<SmallChest>(go);

@@ -96,7 +96,7 @@ namespace UnityEngine
 			destroys.Add(new Scheduled { due = Time.time + delay, order = order++, victim = victim });
 		}
 
-		/// <summary>Calls a method of the component by name, with the value as its first argument when it takes one.</summary>
+		/// <summary>Methods already looked up, by type, name and whether a value is passed.</summary>
 		static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
 
 		static MethodInfo FindMethod(Type type, string name, bool withValue)

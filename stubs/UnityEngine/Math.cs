@@ -123,7 +123,6 @@ namespace UnityEngine
 		public static Color cyan { get { return new Color(0, 1, 1, 1); } }
 		public static Color magenta { get { return new Color(1, 0, 1, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 		public static Color Lerp(Color a, Color b, float t)
 		{
 			t = Mathf.Clamp01(t);
@@ -147,7 +146,6 @@ namespace UnityEngine
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float MoveTowards(float current, float target, float maxDelta)

@@ -100,20 +100,20 @@ public class MapTests
 			Queue<int> queue = new Queue<int>(reached);
 			while (queue.Count > 0)
 			{
-				int x = queue.Dequeue();
+				int room = queue.Dequeue();
 				List<int> next = new List<int>();
 				for (int i = 0; i < 4; i++)
 				{
-					bool exit = (new[] { North, West, South, East })[i].IndexOf(shapes[x]) >= 0;
-					int y = x + step[i];
-					bool onBoard = i % 2 == 0 ? y >= 0 && y < 25 : y / 5 == x / 5 && y >= 0;
-					if (exit) Assert.True(onBoard && shapes[y] != 'q' && (new[] { South, East, North, West })[i].IndexOf(shapes[y]) >= 0, "seed " + seed + " room " + x + " " + sides[i]);
-					if (exit) next.Add(y);
-					string piece = exit ? (boss == x || boss == y ? "BossPath" : "Door") : "Wall";
-					Assert.Contains(sides[i] + piece + "(Clone)" + Key(new Vector3(160 * (x % 5), -120 * (x / 5)) + edge[i]), pieces);
+					bool exit = (new[] { North, West, South, East })[i].IndexOf(shapes[room]) >= 0;
+					int neighbour = room + step[i];
+					bool onBoard = i % 2 == 0 ? neighbour >= 0 && neighbour < 25 : neighbour / 5 == room / 5 && neighbour >= 0;
+					if (exit) Assert.True(onBoard && shapes[neighbour] != 'q' && (new[] { South, East, North, West })[i].IndexOf(shapes[neighbour]) >= 0, "seed " + seed + " room " + room + " " + sides[i]);
+					if (exit) next.Add(neighbour);
+					string piece = exit ? (boss == room || boss == neighbour ? "BossPath" : "Door") : "Wall";
+					Assert.Contains(sides[i] + piece + "(Clone)" + Key(new Vector3(160 * (room % 5), -120 * (room / 5)) + edge[i]), pieces);
 				}
-				if (links.ContainsKey(x)) next.Add(links[x]);
-				foreach (int y in next) if (reached.Add(y)) queue.Enqueue(y);
+				if (links.ContainsKey(room)) next.Add(links[room]);
+				foreach (int neighbour in next) if (reached.Add(neighbour)) queue.Enqueue(neighbour);
 			}
 			Assert.True(shapes.Count(c => c != 'q') == reached.Count, "seed " + seed + ": rooms not reached from room 12");
 		}
