@@ -30,7 +30,8 @@ public class GuiPlayerStats : MonoBehaviour {
 		sp.text = newSP.ToString();
 		coins.text = newCoins.ToString();
 		// Each bar scales its width by value/max and shifts left by 5 times the missing length. At
-		// 30/60 HP the bar is 1.5 wide and shifted 7.5 left. A max of zero gives an infinite or NaN ratio.
+		// 30/60 HP the bar is 1.5 wide and shifted 7.5 left. A max of zero gives an infinite or
+		// NaN ratio.
 		float ratio = (float) newHP/ (float) newMaxHP;
         maxHpBar.transform.localScale = new Vector3(maxBarLength, 0.2f, 1.0f);
 		hpBar.transform.localScale = new Vector3(maxBarLength*ratio, 0.2f, 1.0f);

@@ -293,8 +293,8 @@ public class RoomDataStorage : MapEnum {
 	}
 
 	/// <summary>
-	/// This copies a reference, so removing the start room also removes it from deadEnds itself. With no dead
-	/// end left, the boss goes into the last island chain.
+	/// This copies a reference, so removing the start room also removes it from deadEnds itself.
+	/// With no dead end left, the boss goes into the last island chain.
 	/// </summary>
 	public void DecideBossLocation(){
 		List<int> possibleBossLocations = deadEnds;
